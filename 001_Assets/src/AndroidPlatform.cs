@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using tsframework.localnotify;
-
 
 /// <summary>
 /// Android bridge calling into the current Unity activity through JNI; AndroidInit must run before

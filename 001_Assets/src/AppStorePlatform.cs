@@ -1,11 +1,5 @@
 using System.Runtime.InteropServices;
-using MiniJSON;
 using UnityEngine;
-using tsframework.localnotify;
-
-using Entity.Enum;
-using Module;
-using tsf4g_tdr_cs;
 
 /// <summary>
 /// App Store payment bridge; return codes from the native calls are discarded here.

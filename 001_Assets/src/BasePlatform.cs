@@ -1,9 +1,4 @@
-using MiniJSON;
 using UnityEngine;
-using tsf4g_tdr_cs;
-
-using Entity.Enum;
-using Module;
 
 
 /// <summary>

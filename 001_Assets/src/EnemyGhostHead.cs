@@ -1,16 +1,5 @@
 using UnityEngine;
 
-public enum GhostHeadMoverState
-{
-	START,
-	STARTMOVER,
-	MOVER,
-	ATTACKSTATR,
-	ATTACK,
-	ENDOFATTACK,
-	REPLACE,
-	ATTACKINTERVAL,
-}
 public class EnemyGhostHead: MonoBehaviour
 {
 	/// <summary>

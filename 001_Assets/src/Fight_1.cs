@@ -24,7 +24,7 @@ public class Fight_1 : MonoBehaviour {
 			if(EnemyManager.instance!=null && EnemyManager.instance.Enemystra.Count>0){
 				foreach(Transform target in EnemyManager.instance.Enemystra){
 					// Each listed enemy must carry both EnemyBattle_ship and EnemyShipMove.
-					if(target.GetComponent<EnemyBattle_ship>().enemyshiptype != EnemyType.Merchant_Type){
+					if(target.GetComponent<EnemyBattle_ship>().enemyshiptype != EnemyShipType.Neutral){
 						target.GetComponent<EnemyShipMove>().movetype = EnemyMoveType.Pursuit_Atan;
 						target.GetComponent<EnemyBattle_ship>().isAttack = true;
 					}

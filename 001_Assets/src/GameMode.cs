@@ -6,7 +6,7 @@ public enum GameMode {
     Teach,
 }
 
-public enum GameState { Peace, War }
+public enum GameState { Peace, War, Task, NORMAL }
 
 /// <summary>
 /// EnemyAI使用

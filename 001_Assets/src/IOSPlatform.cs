@@ -1,11 +1,5 @@
 using System.Runtime.InteropServices;
-using MiniJSON;
 using UnityEngine;
-using tsframework.localnotify;
-
-using Entity.Enum;
-using Module;
-using tsf4g_tdr_cs;
 
 /// <summary>
 /// iOS SDK bridge; each native call returns 0 on success and any other code is only logged, never

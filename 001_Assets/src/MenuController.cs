@@ -4,14 +4,6 @@ using System;
 using UnityEngine.SocialPlatforms;
 using DG.Tweening;
 
-public enum GameMode
-{
-    Gaming,
-    Menu,
-    Death,
-    Teach,
-}
-
 public class MenuController : MonoBehaviour
 {
     public static MenuController instance;

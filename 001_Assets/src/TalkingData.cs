@@ -1,5 +1,4 @@
 using UnityEngine;
-using Language;
 
 public class TalkingData {
 	

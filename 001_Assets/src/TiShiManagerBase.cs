@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Voice;
 using System.Collections.Generic;
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Anchor;
 using DG.Tweening;
 
 /// <summary>

@@ -1,0 +1,11 @@
+/// <summary>
+/// How PlayerShipMove drives the player ship.
+/// </summary>
+public enum PlayerMoveType
+{
+    Contorl,
+    Stay,
+    MoveTarget,
+    Follow,
+    ForwardMove
+}
