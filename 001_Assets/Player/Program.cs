@@ -30,12 +30,19 @@ public static class Player
         Child(manager, "CameraCursor/Canvas/Text").AddComponent<Text>();
         Child(manager, "FadeInOutUI").AddComponent<FadeInOutUI>();
         Child(manager, "FadeInOutUI/FadeInOut").AddComponent<Animator>();
-        Child(manager, "MenuController").AddComponent<MenuController>();
+        var menu = Child(manager, "MenuController").AddComponent<MenuController>();
+        Child(manager, "MenuController/DieCanvas");
         Child(manager, "MenuController/Canvas").AddComponent<Canvas>();
-        Child(manager, "MenuController/Canvas/SettingPanels/HelpRootPanel");
-        Child(manager, "MenuController/Canvas/SettingPanels/Settings");
+        Child(manager, "MenuController/Canvas/SettingPanels/HelpRootPanel").AddComponent<Animator>();
+        Child(manager, "MenuController/Canvas/SettingPanels/HelpRootPanel/Content").AddComponent<RectTransform>();
+        Child(manager, "MenuController/Canvas/SettingPanels/Settings").AddComponent<Animator>();
+        Child(manager, "MenuController/Canvas/SettingPanels/Settings/Music/Text").AddComponent<Text>();
+        Child(manager, "MenuController/Canvas/SettingPanels/Settings/SoundEffect/Text").AddComponent<Text>();
         Child(manager, "MenuController/Canvas/TishiPanel/Text").AddComponent<Text>();
         Child(manager, "MenuController/Canvas/TishiPanel/Image").AddComponent<Image>();
+        Child(manager, "MenuController/Canvas/TishiPanel").AddComponent<Image>();
+        menu.FirstLevelTeach = Child(manager, "MenuController/Canvas/TishiPanel/FirstLevelTeach");
+        menu.TeachImage = Child(manager, "MenuController/Canvas/TishiPanel/TeachImage");
 
         Host.NewPrefab("Manager/SceneManager").AddComponent<SceneManager>();
         Host.NewPrefab("Manager/StateManager").AddComponent<StateManager>();

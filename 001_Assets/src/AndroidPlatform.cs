@@ -171,11 +171,11 @@ public class AndroidPlatform : BasePlatform
 
     public override void PlatformInit() {
         SDKInit();
+        isInit = true;
     }
 
     public override void PlatformLogin() {
-        // Login is skipped silently unless isInit is true; nothing in this class sets it, so it
-        // depends on callers.
+        // Login is skipped silently until PlatformInit has set isInit.
         if (isInit) {
             SDKLogin();
         }

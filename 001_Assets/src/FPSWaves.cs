@@ -19,9 +19,9 @@ public class FPSWaves : MonoBehaviour {
         for (int i = 0; i < _Vertices.Length; i++)//遍历所有顶点
         {
             Vector3 vertice = transform.TransformPoint(_Vertices[i]);
-            // Only the stored vertex copy is changed. It is never written back to the mesh.
             _Vertices[i] = new Vector3(_Vertices[i].x, FindHeight(vertice.x, vertice.z), _Vertices[i].z);
         }
+        gameObject.GetComponent<MeshFilter>().mesh.vertices = _Vertices;
 	}
 
     private float FindHeight(float x, float y)

@@ -143,6 +143,7 @@ public class LocalData
         {
             TalkingData data = (TalkingData)obj;
             TalkingManager.GetInstance().Add(data);
+            if (!TalkingDataArray.ContainsKey(id)) TalkingDataArray.Add(id, data);
         }
         else if (obj.GetType() == typeof(CaseData))
         {

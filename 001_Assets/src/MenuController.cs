@@ -80,6 +80,9 @@ public class MenuController : MonoBehaviour
         teachPanel = menuCanvas.transform.FindChild("TishiPanel").gameObject;
         teachText = teachPanel.transform.FindChild("Text").GetComponent<Text>();
         teachImage = teachPanel.transform.FindChild("Image").GetComponent<Image>();
+        dieCanvas = transform.FindChild("DieCanvas").gameObject;
+        _musicButtonText = settings.transform.FindChild("Music/Text").GetComponent<Text>();
+        _soundEffectText = settings.transform.FindChild("SoundEffect/Text").GetComponent<Text>();
         teachText.gameObject.SetActive(false);
         // Everything starts hidden. Menu and hint panels appear only through the mode changes
         // below.

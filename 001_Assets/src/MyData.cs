@@ -17,11 +17,7 @@ public class MyData : MonoBehaviour {
 		
 	}
 	
-	/// <summary>
-	/// Unity calls OnDestroy; a method with this name is not a lifecycle message, so Unity never
-	/// calls it.
-	/// </summary>
-	void OnDestory () {
+	void OnDestroy () {
 		applicationname = Application.loadedLevelName;
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
 		dictionary.Add("QuitScence", applicationname);

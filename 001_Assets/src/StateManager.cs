@@ -14,6 +14,10 @@ public class StateManager : MonoBehaviour
 
 	void Awake()
 	{
+		// GameSceneManager sets the state of the scene it loads on the StateManager of the scene it
+		// leaves; this scene's StateManager carries it on.
+		if (!ReferenceEquals(instance, null))
+			gamestate = instance.gamestate;
 		instance = this;
 	}
 
@@ -616,7 +620,7 @@ public class CameraRayTest : MonoBehaviour
 		//射线的发射点与方向：这里面的射线发射点就是游戏对象的当前坐标
 		Ray ray = new Ray (transform.position, transform.forward);
 		//射线碰到物体
-		if (Physics.Raycast (ray, out hit, rayMask)) {
+		if (Physics.Raycast (ray, out hit, Mathf.Infinity, rayMask)) {
 			if (hit.collider.gameObject.tag == Point_Tag) {
 				RoundProgress_Image.transform.position = hit.collider.gameObject.transform.position;
 				RoundProgress_Image.transform.LookAt (transform);
@@ -703,7 +707,7 @@ public class CarmeraRay : MonoBehaviour
 		//射线的发射点与方向：这里面的射线发射点就是游戏对象的当前坐标
 		Ray ray = new Ray (transform.position, transform.forward);
 		//射线碰到物体
-		if (Physics.Raycast (ray, out hit, rayMask)) {
+		if (Physics.Raycast (ray, out hit, Mathf.Infinity, rayMask)) {
 			
 			if (hit.collider.gameObject.tag == "UI_Point") {
 				closetime = 0;

@@ -40,9 +40,5 @@ public class TurretData
     {
         get { return V_CanRotation; }
     }
-    /// <summary>
-    /// Compares against FullHP, so this is true from the start and after any hit, e.g. Hp 900 &lt;=
-    /// 1000.
-    /// </summary>
-    public bool IsDie { get { return Hp <= FullHP ? true : false; } }
+    public bool IsDie { get { return Hp <= 0 ? true : false; } }
 }

@@ -405,6 +405,17 @@ namespace UnityEngine
             float h = (float)Math.Tan(fieldOfView * Math.PI / 360.0), aspect = (float)Screen.width / Screen.height;
             return new Vector3((1f + p.x / (p.z * h * aspect)) * 0.5f * Screen.width, (1f + p.y / (p.z * h)) * 0.5f * Screen.height, p.z);
         }
+
+        // Each frame the camera's image goes to OnRenderImage(source, destination) of the scripts on it; a null destination is the screen.
+        internal override void OnEngineFrame()
+        {
+            foreach (var mb in GetComponents<MonoBehaviour>().Where(b => b.enabled && b.started))
+            {
+                var m = mb.GetType().GetMethod("OnRenderImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                try { if (m != null) m.Invoke(mb, new object[] { new RenderTexture { name = name }, null }); }
+                catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException); }
+            }
+        }
     }
 
     public static class Screen
@@ -420,7 +431,11 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
+        // Nothing is drawn: the blit is logged with the shader it goes through.
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1)
+        {
+            Debug.Log("Graphics.Blit(" + (source == null ? "null" : source.name) + " -> " + (dest == null ? "screen" : dest.name) + ", shader " + (mat == null || mat.shader == null ? "none" : mat.shader.name) + ")");
+        }
     }
 
     // ---- UI bits that live in UnityEngine ----

@@ -356,25 +356,31 @@ namespace UnityEngine
                     f.SetValue(dst, Remap(f.GetValue(src), map, engine));
                 }
         }
-        // The engine's serializer never leaves a script's serialized array, list or [Serializable] class field null.
-        internal static void FillSerialized(Component c)
+        // The engine's serializer never leaves a script's serialized array, list, string or [Serializable] class field null,
+        // inside nested [Serializable] classes too.
+        internal static void FillSerialized(object c, int depth = 0)
         {
-            if (c.GetType().Assembly == typeof(Object).Assembly) return;
-            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+            if (c.GetType().Assembly == typeof(Object).Assembly || depth > 7) return;
+            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(object) && t != null; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     var ft = f.FieldType;
-                    if (f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (ft.IsArray && Serializable(ft)) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    if (f.IsNotSerialized || f.IsInitOnly || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    var v = f.GetValue(c);
+                    if (v != null) { }
+                    else if (ft.IsArray && Serializable(ft)) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && Serializable(ft) && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsAbstract)
-                        f.SetValue(c, Activator.CreateInstance(ft));
+                        f.SetValue(c, v = Activator.CreateInstance(ft));
+                    if (v != null && ft.IsClass && !ft.IsArray && !ft.IsGenericType && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && Serializable(ft))
+                        FillSerialized(v, depth + 1);
                 }
         }
         static bool Serializable(Type t)
         {
             if (t.IsArray) t = t.GetElementType();
             else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
+            else if (t.IsGenericType) return false; // the engine serializes no generic type but List<T> (no Dictionary)
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
         }
         static object Remap(object value, Dictionary<object, object> map, bool engine)
