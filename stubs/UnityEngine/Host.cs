@@ -317,6 +317,7 @@ namespace UnityEngine
             t.localPosition = position ?? go.transform.localPosition;
             t.localRotation = rotation ?? go.transform.localRotation;
             copy.isAsset = false;
+            copy.name += "(Clone)";
             if (parent != null) { t.parentTransform = parent; parent.children.Add(t); }
             if (copy.inScene) Entered(copy);
             return (Object)map[original];

@@ -5,22 +5,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The boss fight (J18). Scenes and prefabs are engine assets, so the test builds them: the FPS state and effect
-/// objects, a player rig at the origin facing +z with one gun, the boss prefab with its bones and skill queue, the
-/// weak-point and ghost-head prefabs, SWS paths and the boss wave in FPSData.
+/// The boss fight (J18), in the FPS scene FpsScene builds: the boss prefab with its bones and skill queue, the
+/// weak-point and ghost-head prefabs, the boss's sounds, SWS paths and the boss wave in FPSData.
 /// </summary>
-public class BossTests : GameTest
+public class BossTests : FpsScene
 {
-    FPSPlayer player;
-    FPSEnemyManager manager;
-    FPSData data;
     GameObject bossPrefab;
     readonly AudioClip haha = Sound("Kristic_Script2_Option2_FINAL"), deathSound = Sound("Kristic_Script3_Option4_FINAL");
 
-    public BossTests() { WaypointManager.Paths.Clear(); }
-
     static AudioClip Sound(string name) { return AudioClip.Create(name, 88200, 1, 44100, false); }
-    static AnimationClip Clip(string name) { return new AnimationClip { name = name }; }
     FPSEnemyBoss Boss { get { return manager._Boss; } }
     BossSkillType Skill { get { return Boss._SkillData._SkillType; } }
 
@@ -32,71 +25,18 @@ public class BossTests : GameTest
         return done();
     }
 
-    static PathManager Route(string name, params Vector3[] points)
+    /// <summary>The FPS scene with the boss's sounds, the weak-point prefab and the boss prefab.</summary>
+    void BuildBoss(float life = 100f)
     {
-        var go = new GameObject(name);
-        var path = go.AddComponent<PathManager>();
-        path.waypoints = points.Select((p, i) => Player.Child(go, "P" + i).transform).ToArray();
-        for (int i = 0; i < points.Length; i++) path.waypoints[i].position = points[i];
-        return path;
-    }
-
-    void BuildFps(float life = 100f)
-    {
-        new GameObject("FPSStateManager").AddComponent<FPSStateManager>();
-        new GameObject("FPSUIManage").AddComponent<FPSUIManage>();
-        var cache = new GameObject("CacheManager");
-        Player.Child(cache, "CachePool");
-        cache.AddComponent<CacheManager>();
-        Player.Child(new GameObject("CameraCursor"), "Canvas").AddComponent<RectTransform>();
-        Host.NewPrefab("Prefabs/FPS/Effect/HurtEffect").AddComponent<FPSDeleteEffect>();
+        BuildFps(life);
         foreach (var s in new[] { haha, deathSound, Sound("Hit_Axe_flesh_01") }) Host.RegisterAsset("Audios/FPS/" + s.name, s);
-
-        var bullet = Host.NewPrefab("FPS/Bullet");
-        bullet.AddComponent<Rigidbody>().useGravity = false;
-        bullet.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
-        bullet.AddComponent<FPSBullet>()._ParticleSystem = bullet.AddComponent<ParticleSystem>();
-        var rig = Host.NewPrefab("FPS/Player");
-        rig.tag = "Player";
-        rig.AddComponent<AudioSource>();
-        rig.AddComponent<splineMove>();
-        var p = rig.AddComponent<FPSPlayer>();
-        p._Attribute = new PlayerAttribute { LifeMax = life, AttackPower = 10f };
-        p._bullet = bullet;
-        (p._BulletEff = Host.NewPrefab("FPS/BulletEffect")).AddComponent<FPSBulletEffect>();
-        var cam = Player.Child(rig, "Camera");
-        cam.transform.localPosition = new Vector3(0f, 1.6f, 0f);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<DamageEffect>().centerEyeAnchor = p._Camera = cam.transform;
-        p._DeathNode = Player.Child(rig, "DeathNode").transform;
-        p._DeathAnimation = Player.Child(rig, "DeathAnimation");
-        p._DeathAnimation.SetActive(false);
-        p._GhostNode = Player.Child(rig, "GhostNode").transform;
-        for (int i = 0; i < 2; i++)
-        {
-            var ghostPos = Player.Child(rig, "GhostNode/Ghost" + i);
-            ghostPos.transform.localPosition = new Vector3(0f, 1.6f, 3f + i);
-            p._GhostHeadPosition.Add(ghostPos.transform);
-        }
-        var g = Player.Child(rig, "Camera/Gun");
-        g.transform.localPosition = new Vector3(0.3f, -0.3f, 0.5f);
-        var gun = g.AddComponent<FPSOpenFire>();
-        gun._Animation = g.AddComponent<Animation>();
-        gun._Source = g.AddComponent<AudioSource>();
-        gun._BulletParent = gun._EffParent = Player.Child(g, "Muzzle").transform;
-        gun._EffNode = Host.NewPrefab("FPS/MuzzleFlash");
-        p._FPSOpenFire.Add(gun);
-        player = ((GameObject)UnityEngine.Object.Instantiate(rig)).GetComponent<FPSPlayer>();
-        manager = new GameObject("FPSEnemyManager").AddComponent<FPSEnemyManager>();
-        data = manager.gameObject.AddComponent<FPSData>();
-
         var joint = Host.NewPrefab("Prefabs/FPS/FPSKeyJoint_1");
         joint.AddComponent<SphereCollider>().radius = 1f;
         var kj = joint.AddComponent<FPSKeyJoint>();
         kj._PlaneList.Add(Player.Child(joint, "Plane").transform);
         kj._EffNode.Add(Host.NewPrefab("FPS/JointHit"));
         kj._EffNode.Add(Host.NewPrefab("FPS/JointBreak"));
+        MakeBossPrefab();
     }
 
     /// <summary>
@@ -107,10 +47,7 @@ public class BossTests : GameTest
     {
         var boss = bossPrefab.GetComponent<FPSEnemyBoss>();
         boss._BossAttribute._EnemyBossState.AddRange(skills);
-        var wave = new EnemyWaveData { EnemyWaveState = EnemyWaveState.TIME, WaveID = 1 };
-        wave._EnemyBirthData.Add(new EnemyBirthData { EnemyObj = bossPrefab });
-        wave._EnemyBirthData[0].RouteData.Add(new RouteData { RouteObj = Route("BossIn", new Vector3(0f, 0f, 14f), new Vector3(0f, 0f, 10f), new Vector3(0f, 0f, 6f)) });
-        data._EnemyWaveData.Add(wave);
+        data._EnemyWaveData.Add(Along(Wave(EnemyWaveState.TIME, 1, boss), Route("BossIn", new Vector3(0f, 0f, 14f), new Vector3(0f, 0f, 10f), new Vector3(0f, 0f, 6f))));
         Assert.True(Until(() => Boss != null && Boss._BossAttribute._EnemyBossState.Count < skills.Length, 5f));
         Near(new Vector3(0f, 0f, 6f), Boss.transform.position);
     }
@@ -121,8 +58,7 @@ public class BossTests : GameTest
         var body = bossPrefab.AddComponent<BoxCollider>();
         body.center = new Vector3(0f, 1.5f, 0f);
         body.size = new Vector3(2f, 3f, 2f);
-        var anim = bossPrefab.AddComponent<Animation>();
-        foreach (var c in "idle_01 dead_01 run_01 attack_01 hurt land tp_R call ghost dead_boss".Split(' ')) anim.AddClip(Clip(c), c);
+        var anim = Anim(bossPrefab, "idle_01 dead_01 run_01 attack_01 hurt land tp_R call ghost dead_boss".Split(' '));
         bossPrefab.AddComponent<splineMove>();
         var boss = bossPrefab.AddComponent<FPSEnemyBoss>();
         boss._Animation = anim;
@@ -141,12 +77,10 @@ public class BossTests : GameTest
         e._Animation = minion.AddComponent<Animation>();
         e._splineMove = minion.AddComponent<splineMove>();
         e._Attribute = new EnemyAttribute { LifeMax = 10f };
-        var wave = new EnemyWaveData { EnemyWaveState = EnemyWaveState.CALL, WaveID = id };
-        wave._EnemyBirthData.Add(new EnemyBirthData { EnemyObj = minion });
-        data._EnemyWaveData.Add(wave);
+        data._EnemyWaveData.Add(Wave(EnemyWaveState.CALL, id, e));
     }
 
-    static EnemyBase[] Minions() { return UnityEngine.Object.FindObjectsOfType<EnemyBase>().Where(e => !(e is FPSEnemyBoss)).ToArray(); }
+    static EnemyBase[] Minions() { return Live<EnemyBase>().Where(e => !(e is FPSEnemyBoss)).ToArray(); }
 
     EnemyBossSkill NewSkill(BossSkillType type)
     {
@@ -177,8 +111,7 @@ public class BossTests : GameTest
         Boot();
         GameSceneManager.GetInstance().GoToSceneByName("KLH_VR_FPS");
         Host.Run(2.5f);
-        BuildFps();
-        MakeBossPrefab();
+        BuildBoss();
         var move = NewSkill(BossSkillType.Move);
         move._Move = new MoveData { _HAHAState = true, _Path = "BossMove", _Speed = 5f, _StartTime = 0.5f, _Run = Clip("run_01"), _End = Clip("idle_01"), _EndTime = 0.5f };
         Route("BossMove", new Vector3(0f, 0f, 6f), new Vector3(3f, 0f, 6f));
@@ -221,8 +154,7 @@ public class BossTests : GameTest
     [Fact]
     public void ShootingEveryWeakPointFailsTheAttackAndGhostHeadsDieToBullets()
     {
-        BuildFps();
-        MakeBossPrefab();
+        BuildBoss();
         var ghost = NewSkill(BossSkillType.Ghost);
         ghost._GhostData._GhostNode.GetComponent<EnemyGhostHead>()._Attribute.MoveSpeed = 0f; // they hover at the ghost positions
         var flight = NewSkill(BossSkillType.Flight);
@@ -241,7 +173,7 @@ public class BossTests : GameTest
         Assert.True(Until(() => Skill == BossSkillType.Ghost, 2f));
         Assert.True(Until(() => Boss._GhostHead.Count == 2, 1f));
         Assert.True(Until(() => Boss._GhostHead.Count == 0, 5f));
-        Assert.Empty(UnityEngine.Object.FindObjectsOfType<EnemyGhostHead>());
+        Assert.Empty(Live<EnemyGhostHead>());
         Host.SetKey(KeyCode.Joystick1Button5, false);
         Assert.True(Until(() => Skill == BossSkillType.Flight, 3f));
         Assert.Equal(100f, player._Attribute.LifeMix);
@@ -253,8 +185,7 @@ public class BossTests : GameTest
     [Fact]
     public void TeleportingRepeatsItsLandingUntilItsWeakPointsAreShotAndLoopCallWaitsForEveryWave()
     {
-        BuildFps();
-        MakeBossPrefab();
+        BuildBoss();
         var tp = NewSkill(BossSkillType.Teleporting);
         tp._Teleporting = new TeleportingData { _Right = Clip("tp_R"), _Landing = Clip("land"), _Injured = Clip("hurt"), _InjuredPath = "", _StartTime = 0.5f, _EndTime = 1f, _TimeLong = 2f, _PathEndTime = 1f, _Interval = 1f };
         tp._Teleporting._PathList.AddRange(new[] { "Tp_a_1_b_R", "Tp_b_1_c_U" });
@@ -296,8 +227,7 @@ public class BossTests : GameTest
     [Fact]
     public void ThePlayersDeathStopsTheSkills()
     {
-        BuildFps(10f);
-        MakeBossPrefab();
+        BuildBoss(10f);
         var call = NewSkill(BossSkillType.Call);
         call._CallData._WaveIDList.Add(5);
         CallWave(5);

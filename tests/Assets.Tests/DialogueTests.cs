@@ -153,6 +153,23 @@ public class DialogueTests : GameTest
     }
 
     [Fact]
+    public void AnNpcWithoutItsPromptTakesOneFromThePrefab()
+    {
+        Enter("Zhucheng_Jiuguan");
+        Eye();
+        var prompt = Host.NewPrefab("Prefabs/TiShi/TiShi 1");
+        Canvas(prompt.transform);
+        Obj("Tishitubiao", prompt.transform).AddComponent<Animator>();
+        var go = Obj("JiuGui", null, new Vector3(0, 0, 3));
+        go.AddComponent<BoxCollider>();
+        go.AddComponent<Animator>();
+        var npc = go.AddComponent<Chat_NPC>();
+        Host.Step();
+        Assert.NotNull(npc.transform.Find("TiShi 1/TiShi_Canvas"));
+        Assert.False(Shows(npc));
+    }
+
+    [Fact]
     public void EachChatTypeStepsThroughTheSectionByItsRule()
     {
         Enter("Zhucheng_Jiuguan");

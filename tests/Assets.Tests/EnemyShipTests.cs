@@ -263,15 +263,15 @@ public class EnemyShipTests : SeaTest
         e.IsHurt(15);
         Assert.Equal("0 smokes", Smoke(e));
         e.IsHurt(1);
-        Assert.EndsWith("Fire_small_01", Smoke(e));
+        Assert.EndsWith("Fire_small_01(Clone)", Smoke(e));
         e.IsHurt(104);
-        Assert.EndsWith("Fire_small_01", Smoke(e));
+        Assert.EndsWith("Fire_small_01(Clone)", Smoke(e));
         e.IsHurt(1);
-        Assert.EndsWith("Fire_middle_01", Smoke(e));
+        Assert.EndsWith("Fire_middle_01(Clone)", Smoke(e));
         e.IsHurt(119);
-        Assert.EndsWith("Fire_middle_01", Smoke(e));
+        Assert.EndsWith("Fire_middle_01(Clone)", Smoke(e));
         e.IsHurt(1);
-        Assert.EndsWith("Fire_big_01", Smoke(e));
+        Assert.EndsWith("Fire_big_01(Clone)", Smoke(e));
 
         var move = e.GetComponent<EnemyShipMove>();
         Hit(e, 0, 2001);

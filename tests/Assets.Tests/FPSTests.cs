@@ -6,8 +6,8 @@ using Xunit;
 
 /// <summary>
 /// What an FPS scene holds (scenes and prefabs are engine assets, so they are built here): the state and fade objects,
-/// the effect cache and hit-mark canvas, the player rig at the origin facing +z with its two guns and pools, the enemy
-/// manager with its wave data; and enemy prefabs, SWS routes and waves.
+/// the effect cache and hit-mark canvas, the player rig at the origin facing +z with its two guns, pools, spline mover
+/// and ghost-head posts, the enemy manager with its wave data; and enemy prefabs, SWS routes and waves.
 /// </summary>
 public abstract class FpsScene : GameTest
 {
@@ -52,6 +52,7 @@ public abstract class FpsScene : GameTest
         var rig = Host.NewPrefab("FPS/Player");
         rig.tag = "Player";
         rig.AddComponent<AudioSource>();
+        rig.AddComponent<splineMove>();
         var p = rig.AddComponent<FPSPlayer>();
         p._Attribute = new PlayerAttribute { LifeMax = life, AttackPower = power };
         p._bullet = bullet;
@@ -68,8 +69,12 @@ public abstract class FpsScene : GameTest
         p._DeathNode = Player.Child(rig, "DeathNode").transform;
         p._DeathAnimation = Player.Child(rig, "DeathAnimation");
         p._DeathAnimation.SetActive(false);
+        p._GhostNode = Player.Child(rig, "GhostNode").transform;
         for (int i = 0; i < 2; i++)
         {
+            var ghostPos = Player.Child(rig, "GhostNode/Ghost" + i);
+            ghostPos.transform.localPosition = new Vector3(0f, 1.6f, 3f + i);
+            p._GhostHeadPosition.Add(ghostPos.transform);
             var g = Player.Child(rig, "Camera/Gun" + i);
             g.transform.localPosition = new Vector3(i == 0 ? 0.3f : -0.3f, -0.3f, 0.5f);
             var gun = g.AddComponent<FPSOpenFire>();
@@ -253,7 +258,7 @@ public class FPSTests : FpsScene
         Assert.Empty(Live<EnemyCorpse>());
         Host.Run(0.1f);
         var corpse = Live<EnemyCorpse>().Single();
-        Assert.Equal(jump.waypoints[0].position, GameObject.Find("FPS_Kuluo_chuansong").transform.position);
+        Assert.Equal(jump.waypoints[0].position, GameObject.Find("FPS_Kuluo_chuansong(Clone)").transform.position);
         Assert.Empty(data._EnemyWaveData);
         Host.Run(0.5f);
         Assert.True(corpse._Animation.IsPlaying("jump_idle_01"));
@@ -311,7 +316,7 @@ public class FPSTests : FpsScene
         Host.Run(1f);
         Assert.True(soul == null && bone == null);
         Assert.True(npc != null);
-        Assert.Equal(2, Live<Transform>().Count(t => t.name == "Prefabs/FPS/Effect/kuloubing_hurt"));
+        Assert.Equal(2, Live<Transform>().Count(t => t.name == "Prefabs/FPS/Effect/kuloubing_hurt(Clone)"));
     }
 
     [Fact]

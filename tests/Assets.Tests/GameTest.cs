@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         ResetStatics();
+        SWS.WaypointManager.Paths.Clear(); // the plug-in's registry: Host.Reset destroys the paths without their OnDestroy
         Player.Setup(saveDir);
         Host.SceneLoaded += Player.BuildScene;
     }

@@ -397,7 +397,7 @@ public class InteractionTests : GameTest
         Assert.False(ui.isNpc);
         boat.transform.position = new Vector3(20, 0, 10);
         Host.Step();
-        Assert.True(ui.isNpc && GameObject.Find("huanzhuangtishi") != null);
+        Assert.True(ui.isNpc && GameObject.Find("huanzhuangtishi(Clone)") != null);
         ui.gameObject.SendMessage("ChangeCF", 5002);
         ui.gameObject.SendMessage("ChangeCT", 4002);
         ui.gameObject.SendMessage("ChangeCSP", 2001);

@@ -25,7 +25,7 @@ public class ShipMoveTests : ShipScene
         var mini = Init<MiniMap>(m => { m.mapWide = 2; m.mapLong = 3; m.mappos = Vector3.one; });
         Host.Step();
         Assert.Equal(new Vector3(2, 3, 1), mini.transform.localScale);
-        Assert.Equal(new Vector3(0, 10000, 0), ship.transform.Find("Player").localPosition);
+        Assert.Equal(new Vector3(0, 10000, 0), ship.transform.Find("Player(Clone)").localPosition);
         Host.SetAxis("Horizontal", -1);
         Host.Run(1f);
         Assert.Equal(1, PlayerPrefs.GetInt("teachingmove"));

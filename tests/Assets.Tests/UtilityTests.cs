@@ -19,7 +19,7 @@ public class UtilityTests : GameTest
         return go;
     }
 
-    static int Clones(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+    static int Clones(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)"); }
 
     [Fact]
     public void CombinMeshMergesItsChildrensMeshesIntoItsOwnAndHidesThem()

@@ -187,7 +187,7 @@ public class WarshipTests : ShipScene
         Host.Step();
         var bosun = ship.SeaMans.Single(p => p.name == "1").GetChild(0).GetComponent<Chat_NPC>();
         var gunner = ship.SeaMans.Single(p => p.name == "2").GetChild(0).GetComponent<Chat_NPC>();
-        Assert.Equal("NPC_Bosun_01", bosun.name);
+        Assert.Equal("NPC_Bosun_01(Clone)", bosun.name);
         Assert.False(bosun.UseChat);
         Assert.True(gunner.UseChat);
         Assert.Equal(1, gunner.SectionId);
@@ -208,11 +208,11 @@ public class WarshipTests : ShipScene
         StateManager.instance.ChangeEquitFunction(9002);
         Host.Run(4f);
         Assert.True(firstMortar == null);
-        Assert.Equal("PJP_02_fight", ship.PJP_mesh_Left.name);
+        Assert.Equal("PJP_02_fight(Clone)", ship.PJP_mesh_Left.name);
         Assert.Equal(0f, ship.PJP_mesh_Right.GetComponent<EquitShowHide>().mymaterial.GetFloat("_DisValue"), 1);
         Assert.Equal(new[] { 2001, 3002, 4002, 5002, 7001, 8001, 9002, 10001, 11000 },
             new[] { "CSP", "CXP", "CT", "CF", "LD", "XZP", "PJP", "HYT", "ZP" }.Select(p => PlayerPrefs.GetInt("Player_" + p)));
-        Assert.Equal("CT_02_fight", ship.Ship_CT_Point.GetChild(0).name);
+        Assert.Equal("CT_02_fight(Clone)", ship.Ship_CT_Point.GetChild(0).name);
         Assert.Equal(ship.Ship_PJP_Left_Point, ship.PJP_mesh_Left.transform.parent);
         GameSceneManager.GetInstance().ReStartCurrentScene();
         Host.Run(2.5f);
@@ -221,7 +221,7 @@ public class WarshipTests : ShipScene
         Host.Run(0.5f);
         Assert.Equal(new[] { 800, 20, 40, 7001, 2001, 9002, 50 }, new[] { ship.Hp, ship.defense, ship.Attack_CXP, ship.LDid, ship.CSPid, ship.PJPid, ship.Attack_ZP });
         Assert.Equal(20f, move.MoveSpeed);
-        Assert.Equal("CXP_02_fight", ship.CXP_mesh.name);
+        Assert.Equal("CXP_02_fight(Clone)", ship.CXP_mesh.name);
     }
 
     [Fact]

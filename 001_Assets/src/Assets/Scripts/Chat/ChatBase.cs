@@ -96,6 +96,7 @@ namespace Assets.Scripts.Chat
                 GameObject tishi1 = Instantiate(Resources.Load("Prefabs/TiShi/TiShi 1")) as GameObject;
                 if (tishi1 != null)
                 {
+                    tishi1.name = "TiShi 1";
                     tishi1.transform.parent = transform;
                     tishi1.transform.position = transform.position + new Vector3(0, GetComponent<BoxCollider>().size.y, 0);
                 }
