@@ -368,11 +368,13 @@ namespace UnityEngine
                     var ft = f.FieldType;
                     if (f.IsNotSerialized || f.IsInitOnly || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                     var v = f.GetValue(c);
-                    if (v != null) { }
-                    else if (ft.IsArray && Serializable(ft)) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft == typeof(string)) f.SetValue(c, "");
-                    else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && Serializable(ft) && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsAbstract)
-                        f.SetValue(c, v = Activator.CreateInstance(ft));
+                    if (v == null)
+                    {
+                        if (ft.IsArray && Serializable(ft)) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (ft == typeof(string)) f.SetValue(c, "");
+                        else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && Serializable(ft) && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsAbstract)
+                            f.SetValue(c, v = Activator.CreateInstance(ft));
+                    }
                     if (v != null && ft.IsClass && !ft.IsArray && !ft.IsGenericType && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && Serializable(ft))
                         FillSerialized(v, depth + 1);
                 }
