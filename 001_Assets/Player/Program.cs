@@ -54,12 +54,14 @@ public static class Player
     }
 
     /// <summary>The boot scene: the scene managers, then StartGameManager, which loads the tables and starts the first level.</summary>
-    public static void BuildFirstScene()
+    public static void BuildFirstScene(Language language = Language.CNS)
     {
         BuildScene(Application.loadedLevelName);
         var start = new GameObject("StartGameManager");
         start.SetActive(false);
-        start.AddComponent<StartGameManager>().OnlyLoadExcel = false;
+        var manager = start.AddComponent<StartGameManager>();
+        manager.OnlyLoadExcel = false;
+        manager.language = language;
         start.SetActive(true);
     }
 

@@ -1,16 +1,19 @@
 using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
 
 /// <summary>
-/// The FPS screen overlay; SetInOut(false) fades the screen out, SetInOut(true) back in.
+/// The FPS screen overlay; SetInOut(false) fades its Image out to opaque, SetInOut(true) back in to clear.
 /// </summary>
 public class FPSUIManage : MonoBehaviour
 {
     private static FPSUIManage _this;
-    public bool _In = true;
+    private Image _image;
 
     void Awake()
     {
         _this = this;
+        _image = GetComponent<Image>();
     }
 
     public static FPSUIManage GetInstance()
@@ -20,6 +23,7 @@ public class FPSUIManage : MonoBehaviour
 
     public void SetInOut(bool isIn)
     {
-        _In = isIn;
+        // One second, so the screen is dark before FPSPlayer reloads the scene 2 s after dying.
+        _image.DOFade(isIn ? 0 : 1, 1f);
     }
 }

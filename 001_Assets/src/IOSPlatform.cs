@@ -37,6 +37,7 @@ public class IOSPlatform : BasePlatform
 			Debug.LogError(string.Format("SDK Init failure!{0}", ret));
 
 		} else {
+			isInit = true;
 		}
     }
 

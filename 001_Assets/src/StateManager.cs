@@ -15,9 +15,13 @@ public class StateManager : MonoBehaviour
 	void Awake()
 	{
 		// GameSceneManager sets the state of the scene it loads on the StateManager of the scene it
-		// leaves; this scene's StateManager carries it on.
-		if (!ReferenceEquals(instance, null))
+		// leaves, and StartGameManager the language and device type on the boot scene's; this
+		// scene's StateManager carries them on.
+		if (!ReferenceEquals(instance, null)) {
 			gamestate = instance.gamestate;
+			language = instance.language;
+			devicetype = instance.devicetype;
+		}
 		instance = this;
 	}
 

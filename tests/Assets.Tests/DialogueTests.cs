@@ -322,6 +322,50 @@ public class DialogueTests : GameTest
     }
 
     [Fact]
+    public void GroupedNpcsTalkInTurnAndAClickInsideTheTriggerInterruptsTheCycleUntilThePlayerLeaves()
+    {
+        Enter("Zhucheng_Jiuguan");
+        Eye();
+        var group = Obj("Sailors", null, new Vector3(0, 0, -5));
+        var zone = group.AddComponent<BoxCollider>();
+        zone.size = Vector3.one * 6;
+        zone.isTrigger = true;
+        var a = Npc("A", new Vector3(-1, 0, 0), 2, ChatType.NoAnim_OneByOne_Cycle, group.transform);
+        var b = Npc("B", new Vector3(1, 0, 0), 1, ChatType.NoAnim_OneByOne_Cycle, group.transform);
+        group.AddComponent<Chat_Group>();
+        var player = Hero();
+        player.AddComponent<BoxCollider>();
+        player.AddComponent<Rigidbody>().useGravity = false;
+        player.transform.position = new Vector3(0, 0, -20);
+        Host.Step();
+        Host.Step();
+        Assert.True(Shows(a) && !Shows(b));
+        Assert.Equal(Hic, Said(a));
+        Host.Run(1.2f);
+        Assert.Equal(Who, Said(a));
+        Host.Run(1.1f);
+        Assert.True(Shows(b) && !Shows(a));
+
+        a.SendMessage("RayIn");
+        Assert.False(Up(a, "Tishitubiao"));   // the prompt shows only while the player is inside
+        player.transform.position = group.transform.position;
+        Host.Step();
+        Assert.True(Up(a, "Tishitubiao"));
+        a.SendMessage("RayClick");
+        Assert.False(Shows(b) || b.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Shows(a));
+        Assert.Equal(Hic, Said(a));
+        Host.Run(3f);
+        Assert.False(Shows(a) || Shows(b));   // no turn is handed on while the player stays
+
+        player.transform.position = new Vector3(0, 0, -20);
+        Host.Step();
+        Host.Step();
+        Assert.True(Shows(a));
+        Assert.Equal(Hic, Said(a));
+    }
+
+    [Fact]
     public void TheTriggerLoopsItsSectionWhileThePlayerIsInsideAndStopsOnExit()
     {
         Enter("Zhucheng_Jiuguan");

@@ -1,6 +1,7 @@
 using System.Linq;
 using SWS;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
@@ -36,7 +37,9 @@ public abstract class FpsScene : GameTest
     protected void BuildFps(float life = 100f, float power = 10f)
     {
         new GameObject("FPSStateManager").AddComponent<FPSStateManager>();
-        new GameObject("FPSUIManage").AddComponent<FPSUIManage>();
+        var overlay = new GameObject("FPSUIManage");
+        overlay.AddComponent<Image>().color = Color.clear;
+        overlay.AddComponent<FPSUIManage>();
         var cache = new GameObject("CacheManager");
         Player.Child(cache, "CachePool");
         cache.AddComponent<CacheManager>();
@@ -345,9 +348,11 @@ public class FPSTests : FpsScene
         Assert.All(player._FPSOpenFire, g => Assert.False(g.gameObject.activeSelf));
         Host.Run(5f);
         Assert.Equal(-5f, player._Attribute.LifeMix);
-        Assert.False(FPSUIManage.GetInstance()._In);
         Assert.Null(loaded);
-        Host.Run(2f);
+        Host.Run(1.5f);
+        Assert.Equal(1f, FPSUIManage.GetInstance().GetComponent<Image>().color.a);
+        Assert.Null(loaded);
+        Host.Run(0.5f);
         Assert.Equal("KLH_VR_FPS", loaded);
         Assert.True(player == null);
     }

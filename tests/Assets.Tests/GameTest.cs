@@ -34,9 +34,9 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Boots as the Player does and waits for the first level's scene.</summary>
-    protected void Boot()
+    protected void Boot(Language language = Language.CNS)
     {
-        Player.BuildFirstScene();
+        Player.BuildFirstScene(language);
         Host.Run(19f);
     }
 

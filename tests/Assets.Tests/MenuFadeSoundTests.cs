@@ -208,7 +208,7 @@ public class MenuFadeSoundTests : GameTest
     [Fact]
     public void TeachHintShowsTheScenesTextInTheChosenLanguageAndClosesOnItsKey()
     {
-        Boot();
+        Boot(Language.English);
         Rig();
         new GameObject("Teach").AddComponent<KaichangTeach>();
         Host.Run(1.1f);
@@ -220,7 +220,6 @@ public class MenuFadeSoundTests : GameTest
 
         Go("jiaoxue_01");
         Rig();
-        StateManager.instance.language = Language.English;
         var teach = new GameObject("Teach").AddComponent<KaichangTeach>();
         teach.hasImage = true;
         teach.imagePath = "UI/Teach/Stick";

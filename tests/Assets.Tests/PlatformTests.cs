@@ -75,6 +75,7 @@ public class PlatformTests : GameTest
             ios.PlateformLogout();
             ios.PlateformExit();
         });
+        Assert.True(ios.GetInitState());
         Assert.Contains("Call SDKPay with gold=60", log);
         Assert.Equal(1, Count(log, "failure!"));
         Assert.Contains("Error: SDK Pay failure!1", log);

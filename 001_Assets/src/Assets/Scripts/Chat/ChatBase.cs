@@ -609,33 +609,72 @@ public class Chat_Group : MonoBehaviour
 
     void Awake()
     {
+        _group = GetComponentsInChildren<Assets.Scripts.Chat.Chat_NPC>();
+        foreach (var npc in _group)
+        {
+            npc.inGroup = true;
+        }
     }
 
     void Start()
     {
+        BeginCycleChat();
     }
 
     void Update()
     {
+        // After a click interrupted the cycle, it begins again once the player has left the
+        // trigger and every member has finished.
+        if (_reStart && Array.TrueForAll(_group, npc => !npc.inCollider && npc.CheckSyscleEnd()))
+        {
+            _reStart = false;
+            BeginCycleChat();
+        }
     }
 
     void OnTriggerEnter(Collider other)
     {
+        if (other.gameObject.tag == "Player")
+        {
+            foreach (var npc in _group)
+            {
+                npc.inCollider = true;
+            }
+        }
     }
 
     void OnTriggerExit(Collider other)
     {
+        if (other.gameObject.tag == "Player")
+        {
+            foreach (var npc in _group)
+            {
+                npc.inCollider = false;
+            }
+        }
     }
 
     private void BeginCycleChat()
     {
+        _chatIndex = 0;
+        if (_group.Length > 0)
+        {
+            _group[_chatIndex].ChangeAutoChat();
+        }
     }
 
     public void InterruptChat()
     {
+        foreach (var npc in _group)
+        {
+            npc.InterruptChatHnadle();
+        }
+        _reStart = true;
     }
 
     public void ChangeToNextChat()
     {
+        _chatIndex = (_chatIndex + 1) % _group.Length;
+        _group[_chatIndex].ChangeAutoChat();
     }
 }
