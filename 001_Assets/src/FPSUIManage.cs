@@ -23,7 +23,7 @@ public class FPSUIManage : MonoBehaviour
 
     public void SetInOut(bool isIn)
     {
-        // One second, so the screen is dark before FPSPlayer reloads the scene 2 s after dying.
+        // One second, so the screen is dark before FPSPlayer reloads the scene 2 s after asking for the fade.
         _image.DOFade(isIn ? 0 : 1, 1f);
     }
 }

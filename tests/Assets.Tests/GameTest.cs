@@ -33,6 +33,16 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>What the run writes to the console (engine log and native stand-in calls).</summary>
+    protected static string Logged(Action run)
+    {
+        var old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { run(); } finally { Console.SetOut(old); }
+        return log.ToString();
+    }
+
     /// <summary>Boots as the Player does and waits for the first level's scene.</summary>
     protected void Boot(Language language = Language.CNS)
     {

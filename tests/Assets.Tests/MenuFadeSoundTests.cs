@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,15 +16,6 @@ public class MenuFadeSoundTests : GameTest
         Scenes.GoToSceneByName(scene);
         Host.Run(2.5f);
         Assert.Equal(scene, Application.loadedLevelName);
-    }
-
-    static string Logged(Action run)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { run(); } finally { Console.SetOut(old); }
-        return log.ToString();
     }
 
     static void Clip(string path, float seconds)

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -7,22 +6,13 @@ using Xunit;
 /// <summary>J20: the platform SDK bridges, Android through the engine's JNI stand-in, iOS through the native stand-in library.</summary>
 public class PlatformTests : GameTest
 {
-    static string Log(Action run)
-    {
-        var was = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { run(); } finally { Console.SetOut(was); }
-        return log.ToString();
-    }
-
     static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }
 
     [Fact]
     public void AndroidInitAttachesAndSetsTheReceiverOnceThenLogsInPaysAndLogsOut()
     {
         var android = new AndroidPlatform();
-        string log = Log(() =>
+        string log = Logged(() =>
         {
             android.PlatformInit();
             android.PlatformInit();
@@ -46,7 +36,7 @@ public class PlatformTests : GameTest
     public void AndroidLoginWaitsForPlatformInitEvenAfterTheDeviceInfoGettersAttach()
     {
         var android = new AndroidPlatform();
-        string log = Log(() =>
+        string log = Logged(() =>
         {
             android.PlatformLogin();
             AndroidPlatform.GetOSCode();
@@ -59,14 +49,14 @@ public class PlatformTests : GameTest
         Assert.Equal(1, Count(log, "Call(SDKSetUnityReceiver, Game)"));
         foreach (var call in new[] { "SDKGetOSType", "SDKGetTelephoneType", "SDKGetDeviceIMEI", "SDKGetLocalMacAddress" })
             Assert.Contains("Call<String>(" + call + ")", log);
-        Assert.Contains("jo.call->SDKLogin", Log(() => { android.PlatformInit(); android.PlatformLogin(); }));
+        Assert.Contains("jo.call->SDKLogin", Logged(() => { android.PlatformInit(); android.PlatformLogin(); }));
     }
 
     [Fact]
     public void IOSBridgeRunsThroughTheNativeLibraryAndOnlyPayFails()
     {
         var ios = new IOSPlatform();
-        string log = Log(() =>
+        string log = Logged(() =>
         {
             ios.PlatformInit();
             ios.PlatformLogin();
@@ -86,7 +76,7 @@ public class PlatformTests : GameTest
     {
         var store = new AppStorePlatform();
         string version = null;
-        string log = Log(() =>
+        string log = Logged(() =>
         {
             store.PlatformInitPay();
             store.PlatformPay("gold60");

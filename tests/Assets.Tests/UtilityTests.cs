@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine;
@@ -73,11 +72,7 @@ public class UtilityTests : GameTest
         var cam = new GameObject("Eye");
         cam.AddComponent<Camera>();
         cam.AddComponent<Test1>();
-        var was = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Host.Step(); } finally { Console.SetOut(was); }
-        Assert.Contains("Graphics.Blit(Eye -> screen, shader Custom/Test3)", log.ToString());
+        Assert.Contains("Graphics.Blit(Eye -> screen, shader Custom/Test3)", Logged(Host.Step));
     }
 
     [Fact]
