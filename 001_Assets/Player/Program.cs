@@ -1,9 +1,10 @@
-// The example that plays the engine's part and starts the game: it sets the stand-in engine's scene list and paths,
+// The example that plays the engine's part and starts the game: it sets the stand-in engine's scene list (the build settings) and paths,
 // registers the prefabs the boot loads (prefabs and scenes are engine assets, so they are built here in their plainest form),
 // creates the first scene's objects as the scene would, and runs frames for the simulated seconds given on the command line.
 // Usage: mono Player.exe [seconds=20] [persistent data folder=./PersistentData]
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,14 +21,16 @@ public static class Player
     /// <summary>Scene list from the game's own GameSceneLoader, data paths, and the prefabs the boot loads.</summary>
     public static void Setup(string persistentDataPath)
     {
-        Host.Scenes = new GameSceneLoader().sceneNames;
+        Host.Scenes = new GameSceneLoader().sceneNames.Concat(new[] { "Landmap_Town_Public_02_line" }).ToArray(); // loaded by ScenceInit_1/_2
         Host.StreamingAssetsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
         Host.PersistentDataPath = persistentDataPath;
         Host.Reset();
 
         var manager = Host.NewPrefab("Manager/Manager");
         manager.AddComponent<Manager>();
+        Child(manager, "CameraCursor/Canvas").AddComponent<Canvas>();
         Child(manager, "CameraCursor/Canvas/Text").AddComponent<Text>();
+        Child(manager, "CameraCursor/Canvas/Image").AddComponent<Image>();
         Child(manager, "FadeInOutUI").AddComponent<FadeInOutUI>();
         Child(manager, "FadeInOutUI/FadeInOut").AddComponent<Animator>();
         var menu = Child(manager, "MenuController").AddComponent<MenuController>();

@@ -460,7 +460,8 @@ namespace UnityEngine
 
     // ---- Navigation ----
 
-    // Moves its transform straight toward the destination at speed, turning at angularSpeed; no navmesh, no acceleration.
+    // Moves its transform straight toward the destination at speed on its own height (the water or ground it stands on), turning at
+    // angularSpeed; no navmesh, no acceleration. A destination that is not a finite point is refused and the path kept.
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance;
@@ -468,7 +469,12 @@ namespace UnityEngine
         [NonSerialized] bool pathSet, stopped;
 
         public Vector3 destination { get { return pathSet ? target : transform.position; } set { SetDestination(value); } }
-        public bool SetDestination(Vector3 target) { this.target = target; pathSet = true; return true; }
+        public bool SetDestination(Vector3 target)
+        {
+            float sum = target.x + target.y + target.z;
+            if (float.IsNaN(sum) || float.IsInfinity(sum)) return false;
+            this.target = target; pathSet = true; return true;
+        }
         public bool hasPath { get { return pathSet; } }
         public bool pathPending { get { return false; } }
         public float remainingDistance { get { return pathSet ? Vector3.Distance(transform.position, target) : 0f; } }
@@ -481,13 +487,12 @@ namespace UnityEngine
         {
             if (!pathSet || stopped) return;
             var to = target - transform.position;
+            to.y = 0f;
             float dist = to.magnitude;
             if (dist <= stoppingDistance || dist == 0f) return;
             float step = Math.Min(speed * Time.deltaTime, dist - stoppingDistance);
             transform.position += to / dist * step;
-            var flat = new Vector3(to.x, 0f, to.z);
-            if (flat.sqrMagnitude > 1e-8f)
-                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat, Vector3.up), angularSpeed * Time.deltaTime);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(to, Vector3.up), angularSpeed * Time.deltaTime);
         }
     }
 

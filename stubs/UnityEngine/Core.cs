@@ -187,8 +187,10 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
+                // A path starts at any object; with a leading "/" only at a root.
+                bool rooted = name.StartsWith("/");
                 var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                return Host.SceneObjects().Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy)
+                return Host.SceneObjects().Where(g => (!rooted || g.transform.parent == null) && g.name == parts[0] && g.activeInHierarchy)
                     .Select(g => g.transform.Find(parts[1])).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
             }
             return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
@@ -549,9 +551,10 @@ namespace UnityEngine
         {
             Object asset;
             if (Host.assets.TryGetValue(path, out asset) && asset != null && type.IsInstanceOfType(asset)) return asset;
-            if (type == typeof(Object) || type == typeof(GameObject)) asset = new GameObject(path, true);
-            else if (typeof(Component).IsAssignableFrom(type)) asset = new GameObject(path, true).AddComponent(type);
-            else { asset = (Object)Activator.CreateInstance(type, true); asset.name = path.Substring(path.LastIndexOf('/') + 1); }
+            var name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(GameObject)) asset = new GameObject(name, true);
+            else if (typeof(Component).IsAssignableFrom(type)) asset = new GameObject(name, true).AddComponent(type);
+            else { asset = (Object)Activator.CreateInstance(type, true); asset.name = name; }
             return asset;
         }
         public static void UnloadUnusedAssets() { }

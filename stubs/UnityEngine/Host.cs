@@ -18,7 +18,7 @@ namespace UnityEngine
         public static event Action Frame;
         public static event Action<string> SceneLoaded;
 
-        public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) Step(); }
+        public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) { Step(); if (quitRequested) return; } }
         public static void SetKey(KeyCode key, bool held) { SetHeld(key, held); }
         public static void SetButton(string name, bool held) { SetHeld(name, held); }
         public static void SetMouseButton(int button, bool held) { SetHeld(KeyCode.Mouse0 + button, held); }
@@ -81,6 +81,8 @@ namespace UnityEngine
             foreach (var mb in Behaviours().Where(b => b.started)) Message(mb, "LateUpdate", null);
             RunCoroutines(true);
             foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToList()) { destroyQueue.Remove(d); DestroyNow(d.Key); }
+            // Application.Quit ends the frame loop by destroying every object, those kept across loads too.
+            if (quitRequested) foreach (var go in SceneObjects().Where(g => g.transform.parent == null)) DestroyNow(go);
             if (pending != null && pendingOp.allowSceneActivation) LoadNow();
         }
 

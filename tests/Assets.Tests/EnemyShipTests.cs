@@ -211,6 +211,14 @@ public class EnemyShipTests : SeaTest
         Host.Run(0.6f);
         Assert.Equal(route.waypoints[0].position, patrol.GetComponent<NavMeshAgent>().destination);
         Assert.Equal(Color.green, patrol.myblood.namecolor);
+
+        stay.isAttack = true;
+        stay.transform.position = new Vector3(0, 0, -20);
+        atan.transform.position = new Vector3(0, 0, 30);
+        Host.Run(3f);
+        Assert.NotEqual(new Vector3(0, 0, -20), stay.transform.position);
+        Assert.Equal(0, stay.transform.position.y);
+        Assert.InRange(atan.transform.position.x + atan.transform.position.z, -100f, 100f);
     }
 
     [Fact]

@@ -319,7 +319,7 @@ public class FPSTests : FpsScene
         Host.Run(1f);
         Assert.True(soul == null && bone == null);
         Assert.True(npc != null);
-        Assert.Equal(2, Live<Transform>().Count(t => t.name == "Prefabs/FPS/Effect/kuloubing_hurt(Clone)"));
+        Assert.Equal(2, Live<Transform>().Count(t => t.name == "kuloubing_hurt(Clone)"));
     }
 
     [Fact]

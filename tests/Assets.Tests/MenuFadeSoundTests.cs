@@ -152,6 +152,15 @@ public class MenuFadeSoundTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.False(MenuPart("Canvas").activeSelf);
         Assert.True(cursor.enabled);
+
+        Go("Boarding_01");
+        Rig();
+        var aim = Menu.transform.parent.Find("CameraCursor/Canvas/Image").GetComponent<Image>();
+        Press(KeyCode.F);
+        Assert.Equal(GameMode.Menu, Menu._currentGameMode);
+        Assert.False(aim.enabled);
+        Menu.ChangeGameMode();
+        Assert.True(aim.enabled);
     }
 
     [Fact]
@@ -376,18 +385,19 @@ public class MenuFadeSoundTests : GameTest
     }
 
     [Fact]
-    public void MyDataStartsASessionAndReportsItWhenDestroyed()
+    public void MyDataStartsASessionAndReportsItWhenTheMenuQuits()
     {
+        Boot();
         MyData data = null;
         Assert.Contains("TalkingDataPlugin.SessionStarted(YOUR_TALKINGDATA_APP_ID, UWA_V1.01)",
             Logged(() => { data = new GameObject("MyData").AddComponent<MyData>(); Host.Step(); }));
-        Host.Run(61f);
-        Application.LoadLevel("CaptianRoom_01");
-        Host.Step();
+        Host.Run(42f);
+        Go("gangkou_01");
         Assert.True(data != null);
-        var log = Logged(() => { UnityEngine.Object.Destroy(data.gameObject); Host.Step(); });
-        Assert.Contains("TalkingDataPlugin.TrackEventWithParameters(Data, , {QuitScence=CaptianRoom_01, PlayTime=大于1分钟})", log);
+        var log = Logged(() => { Menu.GoToOculusHome(); Host.Run(10f); });
+        Assert.Contains("TalkingDataPlugin.TrackEventWithParameters(Data, , {QuitScence=gangkou_01, PlayTime=大于1分钟})", log);
         Assert.Contains("TalkingDataPlugin.SessionStoped()", log);
+        Assert.True(data == null && Menu == null);
     }
 
     [Fact]

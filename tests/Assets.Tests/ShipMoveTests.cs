@@ -138,7 +138,6 @@ public class ShipMoveTests : ShipScene
     [Fact]
     public void EscapeChaseSailsToItsGoalThenFadesAndLoadsItsScene()
     {
-        Host.Scenes = Host.Scenes.Concat(new[] { "Landmap_Town_Public_02_line" }).ToArray();
         Enter("gensui_02");
         BuildShip();
         var enemy = Enemies();

@@ -122,16 +122,15 @@ public class UtilityTests : GameTest
         var cache = new GameObject("CacheManager");
         new GameObject("CachePool").transform.SetParent(cache.transform);
         var pool = cache.AddComponent<CacheManager>();
-        var prefab = Host.NewPrefab("Effects/Splash");
-        prefab.AddComponent<InvokeHide>().time = 0.5f;
         GameObject splash;
-        pool.PopFromCache(prefab, out splash);
+        pool.PopFromCache("Ship/Effects_Bullet/Splash", out splash); // missing art: a blank placeholder
+        splash.AddComponent<InvokeHide>().time = 0.5f;
         Host.Run(0.4f);
         Assert.True(splash.activeSelf);
         Host.Run(0.2f);
         Assert.False(splash.activeSelf);
         GameObject again;
-        pool.PopFromCache(prefab, out again);
+        pool.PopFromCache("Ship/Effects_Bullet/Splash", out again);
         Assert.Same(splash, again);
         Host.Run(0.4f);
         Assert.True(again.activeSelf);
