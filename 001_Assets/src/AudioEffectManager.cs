@@ -142,7 +142,6 @@ public class AudioEffectManager : MonoBehaviour
         if (!IsPlayOnceAudio) return;
         if (_effectAudioSource != null && _playOnceAudioClip != null)
         {
-            _effectAudioSource.PlayOneShot(_playOnceAudioClip);
             _effectAudioSource.clip = _playOnceAudioClip;
             _effectAudioSource.Play();
         }

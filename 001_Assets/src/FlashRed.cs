@@ -19,8 +19,8 @@ public class FlashRed : MonoBehaviour
     }
     public void BloodFlash()
     {
-        // Restarts any running flash with id 1001 so rapid hits do not stack tweens.
-        DG.Tweening.DOTween.Rewind(1001);
+        // Ends any running flash with id 1001 so rapid hits do not stack tweens.
+        DG.Tweening.DOTween.Kill(1001);
         myimage.color = new Color(1, 1, 1, 0);
         DG.Tweening.Tween t = myimage.DOFade(1,0.2f);
 		// Fades to full in 0.2 s and back, so one flash lasts 0.4 s.

@@ -30,7 +30,7 @@ public class LineRendererTest : MonoBehaviour {
 
 	void Awake () {
 		Points = new Vector3[resolution];
-		Vector3 leftPos = transform.TransformPoint(startPos.position);
+		Vector3 leftPos = startPos.position;
 		// Launch height is the start point's y plus 5; SetPoints uses it as the drop the arc must
 		// fall through.
 		high = leftPos.y+5;
@@ -64,8 +64,8 @@ public class LineRendererTest : MonoBehaviour {
 				//单位弧度计算
 				deg = transform.localEulerAngles.x;
 				// Keeps only the yaw part of the rotation so the arc turns with the head but stays
-				// upright. The raw quaternion is not renormalised.
-				qua = new Quaternion(0,transform.rotation.y,0,transform.rotation.w);
+				// upright.
+				qua = Quaternion.Euler(0,transform.eulerAngles.y,0);
 				
 				doMove = true;
 				// Pitch above 340 degrees means looking up (Type_0), 0 to 60 means looking down

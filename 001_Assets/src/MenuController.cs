@@ -236,14 +236,15 @@ public class MenuController : MonoBehaviour
             ResumeTime();
             _currentGameMode = GameMode.Gaming;
             menuCanvas.SetActive(false);
-            if (GameSceneManager.GetInstance().GetSceneIdData(-1).GameState == 0)
-            {
-                Camera.main.transform.FindChild("Cursor_xing").gameObject.GetComponent<MeshRenderer>().enabled = true;
-            }
-            else if (Application.loadedLevelName == "Boarding_01" || Application.loadedLevelName == "KLH_VR_FPS")
+            isOpenHelpPanel = false;
+            if (Application.loadedLevelName == "Boarding_01" || Application.loadedLevelName == "KLH_VR_FPS")
             {
                 GameObject cameraCursor = GameObject.Find("CameraCursor/Canvas/Image");
                 cameraCursor.GetComponent<Image>().enabled = true;
+            }
+            else if (GameSceneManager.GetInstance().GetSceneIdData(-1).GameState == 0)
+            {
+                Camera.main.transform.FindChild("Cursor_xing").gameObject.GetComponent<MeshRenderer>().enabled = true;
             }
         }
     }

@@ -75,12 +75,12 @@ public class ShowWordPanel : MonoBehaviour
                         break;
                     }
                 }
+                if(_currenTalkingData == null)
+                    _currenTalkingData = _talkingDataList[0];
+
+
+                SetText(_currenTalkingData.sentenceContent);
             }
-            if(_currenTalkingData == null)
-                _currenTalkingData = _talkingDataList[0];
-
-
-            SetText(_currenTalkingData.sentenceContent);
         }
         else if (Type == GetStringType.ByCommonString)
         {
@@ -115,7 +115,8 @@ public class ShowWordPanel : MonoBehaviour
             {
 
                 // The voice line plays at the panel's position.
-                AudioEffectManager.Instance.SetAndPlayOnceSound(_currenTalkingData.audioRes, transform.position);
+                if (_currenTalkingData != null)
+                    AudioEffectManager.Instance.SetAndPlayOnceSound(_currenTalkingData.audioRes, transform.position);
             }
             else
             {

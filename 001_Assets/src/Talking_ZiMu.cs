@@ -91,6 +91,7 @@ public class Talking_ZiMu : TiShiManagerBase
 
         // Hidden again 3 s later. Each call advances index, so the next ReloadText shows the
         // following sentence; indexing past the section's end throws.
+        CancelInvoke("EndTalking");
         Invoke("EndTalking", 3.0f);//3秒后结束该对话
 
         index++;
@@ -116,9 +117,10 @@ public class Talking_ZiMu : TiShiManagerBase
         }
         SetShowText(true);
 
+        CancelInvoke("EndTalking");
         Invoke("EndTalking", 3.0f);//3秒后结束该对话
 
-        index++;
+        this.index = 1;
     }
 
     /// <summary>

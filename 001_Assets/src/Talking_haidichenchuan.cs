@@ -77,8 +77,8 @@ public class Talking_haidichenchuan : TiShiManagerBase
         }
 
         SetShowText(true);
-        // Hides the text after _time seconds. A new call does not cancel an earlier pending hide,
-        // which may cut the next line short.
+        // Hides the text after _time seconds; a new call cancels an earlier pending hide.
+        CancelInvoke("EndTalking");
         Invoke("EndTalking", _time);
         // Advances with no bound check, so one ReloadText too many indexes past the end of the
         // list.

@@ -140,6 +140,14 @@ namespace DG.Tweening
                 if (!t.killed && Equals(t.id, id)) { t.Rewind(); n++; }
             return n;
         }
+
+        public static int Kill(object targetOrId, bool complete = false)
+        {
+            int n = 0;
+            foreach (Tween t in tweens)
+                if (!t.killed && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId))) { t.Kill(complete); n++; }
+            return n;
+        }
     }
 
     public static class TweenSettingsExtensions

@@ -532,5 +532,15 @@ public class DialogueTests : GameTest
         panel.ShowPanel(false);
         Assert.False(Shows(wall.transform));
         Assert.False(Effect.isPlaying);
+
+        var bare = Obj("Bare");   // a section with no lines: the panel still starts and shows, silent
+        Canvas(bare.transform);
+        var empty = bare.AddComponent<ShowWordPanel>();
+        empty.Type = GetStringType.ByCurrentScene;
+        empty.SectionId = 9;
+        Assert.DoesNotContain("Exception", Logged(Host.Step));
+        empty.ShowPanel(true);
+        Assert.True(Shows(bare.transform));
+        Assert.False(Effect.isPlaying);
     }
 }

@@ -94,9 +94,8 @@ namespace ObjectEditorRemoteStub{
 				{
 				  	if(m_iRemoteHost != null)
 						return m_iRemoteHost.EditComplex(str_object, str_property);
-					// The no-host fallback 0 is the value the host comment lists as success,
-					// unlike the property methods.
-					return 0;
+					// The no-host fallback is the host's failure code 1.
+					return 1;
 				}
 				
 				public string SearchObject(string str_aggregate, string str_condition, string str_value)

@@ -475,6 +475,10 @@ namespace Assets.Scripts.Chat
                     {
                         ShowIcon();
                     }
+                    else
+                    {
+                        ShowIcon(false);
+                    }
                 }
                 else
                 {
