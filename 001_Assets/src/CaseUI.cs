@@ -45,9 +45,9 @@ public class CaseUI : MonoBehaviour {
 					
 					Location.CrossFadeAlpha(1f,0.3f,true);
 					
-					// This is scheduled again on every step past 80; the first call hides the
-					// panel about 5 s later.
-					Invoke("donotShowCaseContent",5f);
+					// Scheduled once, on the first step past 80, to hide the panel 5 s later.
+					if (frameControl == 81)
+						Invoke("donotShowCaseContent",5f);
 				}
 			}
 		}

@@ -104,7 +104,8 @@ public class JiaoxueInit_1 : MonoBehaviour
             guai21.gameObject.SetActive(false);
             guai22.gameObject.SetActive(true);
         }
-        if (guai23.childCount == 0)
+        // Checks queued before the step changed still run; only the first sets up step 3.
+        if (step == 2 && guai23.childCount == 0)
         {
             step = 3;
             step2.gameObject.SetActive(false);

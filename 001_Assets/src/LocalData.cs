@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Reflection;
+using System.Globalization;
 using UnityEngine;
 
 public class LocalData
@@ -37,6 +38,7 @@ public class LocalData
             loadingProgress = (int)((i * 2 + 1) * step);
             // Failed downloads are not checked, so the bytes are parsed whatever the result.
             ParseFile(www.bytes, www.url);
+            www.Dispose();
             loadingProgress = (int)((i * 2 + 2) * step);
             Debug.Log("return fileName: " + fileNames[i]);
         }
@@ -78,11 +80,12 @@ public class LocalData
                 for (int k = 0; k != columnCount; ++k)
                 {
 
-                    // Extra columns are not read. Any later table in the same file would then be
-                    // read out of position.
+                    // A column with no field is read as a UTF string, the form of every cell that is
+                    // not an int or long, and dropped, so later rows and tables stay in position.
                     if (k >= parseFields.Length)
                     {
                         //这个问题不重要 有时 一个类里面有几个字段是没有值的
+                        reader.readUTF();
                     }
                     else if (parseFields[k].FieldType == typeof(int))
                     {
@@ -100,14 +103,13 @@ public class LocalData
                     else if (parseFields[k].FieldType == typeof(float))
                     {
                         string strData = reader.readUTF();
-                        // float.Parse uses the current culture, so the text must match its decimal
-                        // separator.
-                        parseFields[k].SetValue(obj, float.Parse(strData));
+                        // The text always uses a decimal point, whatever the device's culture.
+                        parseFields[k].SetValue(obj, float.Parse(strData, CultureInfo.InvariantCulture));
                     }
                     else if (parseFields[k].FieldType == typeof(double))
                     {
                         string strData = reader.readUTF();
-                        parseFields[k].SetValue(obj, double.Parse(strData));
+                        parseFields[k].SetValue(obj, double.Parse(strData, CultureInfo.InvariantCulture));
                     }
                     else if (parseFields[k].FieldType == typeof(long))
                     {

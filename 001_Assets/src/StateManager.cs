@@ -65,7 +65,8 @@ public class StateManager : MonoBehaviour
 	public void InitItemSave ()
 	{
 		// Starting counts are written only on the first run; the flag below then stops later runs
-		// from overwriting what the player has gained.
+		// from overwriting what the player has gained. It is set only once the equipment table is
+		// loaded, so a grant missed because loading was slow is made by a later scene.
 		if (PlayerPrefs.GetInt ("inititemsave", 0) == 0) {
 			foreach (var item in LocalData.EquitTempleteDataArray.Keys) {
 				EquitTemplete tp = LocalData.EquitTempleteDataArray [item];
@@ -73,7 +74,8 @@ public class StateManager : MonoBehaviour
 			}		
 		}
 
-		PlayerPrefs.SetInt ("inititemsave", 1);
+		if (LocalData.EquitTempleteDataArray.Count > 0)
+			PlayerPrefs.SetInt ("inititemsave", 1);
 
 	}
 
@@ -314,9 +316,8 @@ public class TalkingBase:MonoBehaviour{
 	public Transform Target;
 	// Use this for initialization
 	void Start () {
-		// NpcTag defaults to an empty string, not null, so this check passes unless it is
-		// explicitly set to null.
-		if (NpcTag != null) {
+		// An NPC left with the default empty tag gets no target or talk item.
+		if (!string.IsNullOrEmpty (NpcTag)) {
 			Target= GameObject.FindGameObjectWithTag(NpcTag).transform;
 			TalkItem = transform.FindChild("Talkitem1").transform;
 		} 
@@ -332,15 +333,15 @@ public class TalkingBase:MonoBehaviour{
 			TriggerEnterFunc ();
 		}
 	}
-	/// <summary>
-	/// Exit and Stay fire for any collider, not only the tagged one; only Enter checks the tag.
-	/// </summary>
 	void OnTriggerExit(Collider other){
-		TriggerExitFunc ();
+		if (other.gameObject.tag == NpcTag) {
+			TriggerExitFunc ();
+		}
 	}
 	void OnTriggerStay(Collider other){
-		
+		if (other.gameObject.tag == NpcTag) {
 			TriggerStayFunc ();
+		}
 	}
 
 	public virtual void OnUpdateFunc(){
@@ -630,11 +631,16 @@ public class CameraRayTest : MonoBehaviour
 				RoundProgress_Image.transform.LookAt (transform);
 
 				// runOneTime keeps the progress from being restarted every frame while the same
-				// tagged object stays under the ray; it is cleared as soon as the ray leaves.
-				if (!runOneTime) {
+				// tagged object stays under the ray; it is cleared as soon as the ray leaves, and
+				// the progress moves over when the ray goes straight onto another tagged object.
+				EyeTrigger hitTrigger = hit.collider.transform.GetComponent<EyeTrigger> ();
+				if (!runOneTime || hitTrigger != trigger) {
 					runOneTime = true;
+					if (null != trigger) {
+						trigger.HideProgress ();
+					}
 					// Assumes every object carrying Point_Tag also has an EyeTrigger component.
-					trigger = hit.collider.transform.GetComponent<EyeTrigger> ();
+					trigger = hitTrigger;
 					trigger.SetFinishFuncToProgress ();
 				}
 
@@ -716,11 +722,13 @@ public class CarmeraRay : MonoBehaviour
 			if (hit.collider.gameObject.tag == "UI_Point") {
 				closetime = 0;
 				bl = hit.collider.transform.GetComponent<ButtonItem> ();
-				// The method name is only taken from the button when the cursor has none, so it
-				// keeps the first button's method until OnClose clears it.
-				if (Cursor.instance.methodname == string.Empty)
-
+				// The method name is taken from the button whenever the cursor holds another, and
+				// the fill starts again, so the gaze moving straight from another button or item
+				// fires this button's method.
+				if (Cursor.instance.methodname != bl.methodname) {
 					Cursor.instance.methodname = bl.methodname;
+					Cursor.instance.OnCloseType ();
+				}
 			
 				// Zero marks a plain button for Cursor, so it sends the message without an
 				// argument.

@@ -133,6 +133,28 @@ public class InteractionTests : GameTest
         Assert.Equal(1, fired);
     }
 
+    [Fact]
+    public void GazeMovingStraightOntoANeighbouringPointMovesTheProgressThere()
+    {
+        var eye = Eye(Vector3.zero);
+        Add<CameraRayTest>(eye.gameObject, c => { c.RoundProgress_Image = Obj("Ring"); c.rayMask = 1 << 5; });
+        var fired = new int[2];
+        var progress = new RoundProgress[2];
+        for (int i = 0; i < 2; i++)
+        {
+            int n = i;
+            progress[n] = Obj("Progress").AddComponent<RoundProgress>();
+            progress[n].speed = 1f;
+            Add<EyeTrigger>(Box("Point", new Vector3(n, 0, 5), Vector3.one, "UI_Point", 5), t => { t.RoundProgress = progress[n]; t.ActionEvent.AddListener(() => fired[n]++); });
+        }
+        Host.Run(0.6f);
+        eye.LookAt(new Vector3(1, 0, 5));
+        Host.Step();
+        Assert.Equal(0f, progress[0].curnum);
+        Host.Run(1.1f);
+        Assert.Equal(new[] { 0, 1 }, fired);
+    }
+
     /// <summary>The player with a head pitched 30 degrees down over ground, carrying the teleport arc.</summary>
     GameObject player, marker;
     PlayerBattle_ship ship;
@@ -373,9 +395,12 @@ public class InteractionTests : GameTest
         Box("Glass", new Vector3(0, 0, 2), Vector3.one);
         var start = Box("Start", new Vector3(0, 0, 5), Vector3.one, "UI_Point", 5);
         start.AddComponent<ButtonItem>().methodname = "StartGameFunc";
+        var pass = Box("Pass", new Vector3(1, 0, 5), Vector3.one, "UI_Point", 5);
+        pass.AddComponent<ButtonItem>().methodname = "PassAll";
         Look(eye, start.transform.position, 0.6f);
         Look(eye, Vector3.back, 0.1f);
-        Look(eye, start.transform.position, 0.9f);
+        Look(eye, pass.transform.position, 0.6f);
+        Look(eye, start.transform.position, 0.9f);   // straight from the neighbouring button
         Assert.InRange(GameObject.Find("CursorImage").GetComponent<Image>().fillAmount, 0.85f, 0.95f);
         Host.Run(2.8f);
         Assert.Equal("manhua_01", Application.loadedLevelName);

@@ -192,10 +192,13 @@ public class ShipMoveTests : ShipScene
         Assert.True(guai[2].activeSelf);
         Object.Destroy(stones[2]);
         Object.Destroy(stones[3]);
-        Host.Run(1f);
+        for (int f = 0; f < 50 && init.step == 2; f++) Host.Step();
         Assert.Equal(3, init.step);
         Assert.Equal(PlayerMoveType.Contorl, move.playermovetype);
         Assert.True(guai[3].activeSelf && enemy.activeSelf && ship.jiantou.gameObject.activeSelf);
+        enemy.SetActive(false);   // checks still queued from step 2 set up step 3 no more
+        Host.Run(1f);
+        Assert.False(enemy.activeSelf);
         PlayerPrefs.SetInt("teachingfire", 2);
         var taught = new GameObject("FireTeach").AddComponent<TeachingFire>();
         Host.Step();
