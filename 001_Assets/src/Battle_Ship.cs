@@ -86,6 +86,7 @@ public class Battle_Ship : MonoBehaviour
     [HideInInspector]public Animator ChuanDuoAni;
     [HideInInspector]public Material jihuomat;
     [HideInInspector]public Material selectmat;
+    Material[] defaultmats;
     [HideInInspector]public GameObject mycf;
     [HideInInspector]public string BulletName_cxp;
     [HideInInspector]public string BulleteffectName_cxp;
@@ -258,7 +259,7 @@ public class Battle_Ship : MonoBehaviour
 
     public IEnumerator ChangeCXP(int id, bool issave)
     {
-        if (id == 0) { yield return new WaitForEndOfFrame(); }
+        if (id == 0) { yield break; }
 
         if (Ship_CXP_Point.childCount > 0)
         {
@@ -427,7 +428,7 @@ public class Battle_Ship : MonoBehaviour
     /// </summary>
     public IEnumerator ChangePJP(int id, bool issave)
     {
-        if (id == 0) {yield return new WaitForEndOfFrame(); }
+        if (id == 0) { yield break; }
         et =LocalData.EquitTempleteDataArray[id];
         if(StateManager.instance.gamestate==GameState.War)
 		{
@@ -453,6 +454,8 @@ public class Battle_Ship : MonoBehaviour
 		}
 		else if (StateManager.instance.gamestate == GameState.Task)
         {
+             Destroy(PJP_mesh_Left);
+             Destroy(PJP_mesh_Right);
              PJP_mesh_Left = ChangeShipParts(et.modelshow, Ship_PJP_Left_Point);
              PJP_mesh_Right = ChangeShipParts(et.modelshow, Ship_PJP_Right_Point);
         }
@@ -526,14 +529,20 @@ public class Battle_Ship : MonoBehaviour
 
              foreach (Transform item in Ship_XZP_Point_Right)
              {
-                 Destroy(item.gameObject);
+                 if (item.gameObject.name != "R")
+                 {
+                     Destroy(item.gameObject);
+                 }
              }
          }
          if (Ship_XZP_Point_Left.childCount > 1)
          {
              foreach (Transform item in Ship_XZP_Point_Left)
              {
-                 Destroy(item.gameObject);
+                 if (item.gameObject.name != "L")
+                 {
+                     Destroy(item.gameObject);
+                 }
              }
          }
          et = LocalData.EquitTempleteDataArray[id];
@@ -859,10 +868,12 @@ public class Battle_Ship : MonoBehaviour
 
     /// <summary>
     /// Only the first child's renderer on each of hull, CF, CXP and CSP is swapped; all four must
-    /// exist.
+    /// exist. Their own materials are kept until ShipDefaultMaterial puts them back.
     /// </summary>
     public void ShipChangeMetaril()
     {
+        if (null == defaultmats)
+            defaultmats = new[] { CT_mesh, CF_mesh, CXP_mesh, CSP_mesh }.Select(m => m.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial).ToArray();
         CT_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = jihuomat;
         CF_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = jihuomat;
         CXP_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = jihuomat;
@@ -870,10 +881,12 @@ public class Battle_Ship : MonoBehaviour
     }
     public void ShipDefaultMaterial()
     {
-        CT_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = null;
-        CF_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = null;
-        CXP_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = null;
-        CSP_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = null;
+        if (null == defaultmats) return;
+        CT_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = defaultmats[0];
+        CF_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = defaultmats[1];
+        CXP_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = defaultmats[2];
+        CSP_mesh.transform.GetChild(0).GetComponent<MeshRenderer>().material = defaultmats[3];
+        defaultmats = null;
     }
     /// <summary>
     /// Applies a slow for buffprameter2 seconds, then undoes it by the same factor. For example,

@@ -30,8 +30,13 @@ public class BulletBase : MonoBehaviour {
         // enables it once the ball is more than 1.5 units from ship.
         mybc = GetComponent<BoxCollider>();
         mybc.enabled = false;
-        Invoke("HideThis", destroyTime);
 	}
+
+    // Runs on every pop from the pool, not only the first, so each shot gets its own timeout.
+    void OnEnable()
+    {
+        Invoke("HideThis", destroyTime);
+    }
 	
 	// Update is called once per frame
 	void Update () 
@@ -74,8 +79,8 @@ public class BulletBase : MonoBehaviour {
     }
 
     /// <summary>
-    /// CSP and HYT pop no effect and leave obj null, so the final two lines would throw for them;
-    /// Turret reads its effect name from the firing ship's TurretFire.
+    /// CSP and HYT pop no effect and leave obj null, so nothing is placed for them; Turret reads
+    /// its effect name from the firing ship's TurretFire.
     /// </summary>
     public void InsEffect(Vector3 pos)
     {
@@ -115,6 +120,7 @@ public class BulletBase : MonoBehaviour {
                 CacheManager.instance.PopFromCache( ship.GetComponent<TurretFire>().turretData.FireEffect, out obj);
                 break;
         }
+        if (null == obj) return;
         obj.transform.position = pos;
         obj.transform.localScale = Vector3.one;
     }

@@ -23,10 +23,12 @@ public class EquitShowHide : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.G))
         {
             isshow = true;
+            ishide = false;
         }
         if (Input.GetKeyDown(KeyCode.H))
         {
             ishide = true;
+            isshow = false;
         }
         if (ishide)
         {
@@ -56,12 +58,14 @@ public class EquitShowHide : MonoBehaviour
         // Showing starts fully dissolved at 1 and counts down.
         t = 1;
         isshow = true;
+        ishide = false;
     }
     public void HidethisItem()
     {
         // Hiding starts fully visible at 0 and counts up.
         t = 0;
         ishide = true;
+        isshow = false;
     }
     public void ShowthisItemComplate()
     {

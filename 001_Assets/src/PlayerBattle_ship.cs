@@ -228,7 +228,9 @@ public class PlayerBattle_ship : Battle_Ship {
             CXP_range_R = transform.FindChild("attack FM_CX/Props_Thearrowattack_CXP_R");
             CXP_range_L.gameObject.SetActive(false);
             CXP_range_R.gameObject.SetActive(false);
-            VRCamareTransform.localPosition = new Vector3(0, 0.674f, -0.929f);
+            if (null != VRCamareTransform) {
+                VRCamareTransform.localPosition = new Vector3(0, 0.674f, -0.929f);
+            }
 
             HYT_range = transform.FindChild("Ship_1_box/Ship_HYT/Props_huoyaotong_range");
             foreach(Transform trs in HYT_range) {
@@ -1351,7 +1353,7 @@ public class PlayerBattle_ship : Battle_Ship {
         if (timer > 0) {
             timer--;
             if (timer < 60) {
-                timerTextMesh.text = "00" + " : " + timer % 60 + "" + "";
+                timerTextMesh.text = "00" + " : " + (timer < 10 ? "0" : "") + timer % 60 + "" + "";
             } else {
                 int temp = (int)(timer / 60);
                 string tempstr = string.Empty;

@@ -63,6 +63,12 @@ public abstract class ShipScene : GameTest
             Node(cxp, "CDUI/CD_left").AddComponent<Image>();
             Node(cxp, "CDUI/CD_right").AddComponent<Image>();
         }
+        foreach (var show in new[] { "CT_00", "CT_01", "CF_01", "CXP_01", "CSP_01" })
+        {
+            var model = Host.NewPrefab("Ship/Prefabs/" + show + "_show");
+            Node(model, "Mesh").AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+            Node(model, "chuanduo").AddComponent<Animator>();
+        }
         var ld = Host.NewPrefab("Ship/Prefabs/LD_01_fight");
         Node(ld, "Point");
         Node(ld, "CDUI/CD").AddComponent<Image>();
@@ -100,7 +106,7 @@ public abstract class ShipScene : GameTest
     }
 
     /// <summary>The player ship "Ship_1_Player", built inactive as a scene object is, then woken.</summary>
-    protected void BuildShip()
+    protected void BuildShip(PlayerType type = PlayerType.PlayerShipWar)
     {
         var go = new GameObject("Ship_1_Player");
         go.SetActive(false);
@@ -119,7 +125,7 @@ public abstract class ShipScene : GameTest
             Node(go, p);
         move = go.AddComponent<PlayerShipMove>();
         ship = go.AddComponent<PlayerBattle_ship>();
-        ship.playertype = PlayerType.PlayerShipWar;
+        ship.playertype = type;
         ship.Smokes = Enumerable.Range(0, 3).Select(i => Node(go, "Smoke" + i).transform).ToArray();
         ship.TaskDes = Node(go, "TaskDes");
         ship.TaskDes.AddComponent<TalkLook>().mytest = ship.TaskDes.AddComponent<TextMesh>();

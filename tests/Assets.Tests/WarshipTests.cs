@@ -15,7 +15,7 @@ public class WarshipTests : ShipScene
     }
 
     /// <summary>A shot tagged as the cannonball the enemies fire, placed on the player's hull.</summary>
-    void HitBy(int attack, int equitid)
+    GameObject HitBy(int attack, int equitid, BulletType type = BulletType.CXP_Left)
     {
         var shot = new GameObject("shot") { tag = "Bullet_CXP" };
         shot.SetActive(false);
@@ -24,10 +24,12 @@ public class WarshipTests : ShipScene
         var b = shot.AddComponent<BulletBase>();
         b.myattack = attack;
         b.equitid = equitid;
+        b.mytype = type;
         b.ship = Hull(new Vector3(0, 0, 300)).transform;
         shot.transform.position = ship.transform.position + Vector3.up * 3;
         shot.SetActive(true);
         Host.Run(0.1f);
+        return shot;
     }
 
     static int Shells(string name) { return Object.FindObjectsOfType<BulletBase>().Count(b => b.name.StartsWith(name)) + CacheManager.instance.Cache[name].Count; }
@@ -130,6 +132,7 @@ public class WarshipTests : ShipScene
         Host.Run(4.1f);
         Assert.Equal(440, ship.Hp);
         Assert.False(ship.buffburn);
+        Assert.False(HitBy(0, 0, BulletType.CSP).activeSelf);
     }
 
     [Fact]
@@ -171,7 +174,7 @@ public class WarshipTests : ShipScene
         Assert.Equal("01 : 00", ship.timerTextMesh.text);
         ship.timer = 10;
         Host.Run(1f);
-        Assert.Equal("00 : 9", ship.timerTextMesh.text);
+        Assert.Equal("00 : 09", ship.timerTextMesh.text);
         ship.timer = 0;
         Host.Run(1f);
         Assert.False(ship.GetComponent<Collider>().enabled);
@@ -222,6 +225,57 @@ public class WarshipTests : ShipScene
         Assert.Equal(new[] { 800, 20, 40, 7001, 2001, 9002, 50 }, new[] { ship.Hp, ship.defense, ship.Attack_CXP, ship.LDid, ship.CSPid, ship.PJPid, ship.Attack_ZP });
         Assert.Equal(20f, move.MoveSpeed);
         Assert.Equal("CXP_02_fight(Clone)", ship.CXP_mesh.name);
+    }
+
+    [Fact]
+    public void ChangingAPartAgainOrToNoneKeepsTheMountsWhole()
+    {
+        PlayerPrefs.SetInt("Player_PJP", 9001);
+        Enter("Fengkuanglueduo");
+        BuildShip();
+        Host.Run(2f);
+        var cannons = ship.CXP_mesh;
+        var log = Logged(() =>
+        {
+            ship.StartCoroutine(ship.ChangeCXP(0, true));
+            ship.StartCoroutine(ship.ChangePJP(0, true));
+            StateManager.instance.ChangeEquitFunction(8001);
+            Host.Step();
+            StateManager.instance.ChangeEquitFunction(8001);
+            Host.Step();
+        });
+        Assert.DoesNotContain("KeyNotFoundException", log);
+        Assert.True(cannons != null);
+        Assert.Equal(new[] { 3001, 9001 }, new[] { ship.CXPid, ship.PJPid });
+        Assert.True(ship.XZP_Right_Point != null && ship.XZP_Left_Point != null);
+        Assert.Equal(2, ship.Ship_XZP_Point_Right.childCount);
+    }
+
+    [Fact]
+    public void InTheRefitRoomPartsSwapInPlaceAndTheHighlightComesOff()
+    {
+        PlayerPrefs.SetInt("Player_CSP", 2001);
+        Enter("Dubochuan_huanzhuang");
+        BuildShip(PlayerType.Player);
+        StateManager.instance.ChangeEquitFunction(9001);
+        StateManager.instance.ChangeEquitFunction(9002);
+        Host.Step();
+        Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("PJP_0")));
+        var hull = ship.CT_mesh.transform.GetChild(0).GetComponent<MeshRenderer>();
+        var own = hull.sharedMaterial;
+        ship.ShipChangeMetaril();
+        Assert.Equal(ship.jihuomat, hull.sharedMaterial);
+        ship.ShipDefaultMaterial();
+        Assert.Same(own, hull.sharedMaterial);
+    }
+
+    [Fact]
+    public void TheTemplateShipSetsUpOutsideWar()
+    {
+        Enter("Dubochuan_huanzhuang");
+        BuildShip(PlayerType.PlayerTemplete);
+        Assert.Equal(LocalData.EquitTempleteDataArray[4000].Hp, ship.Hp);
+        Assert.Equal("CXP_00_show(Clone)", ship.CXP_mesh.name);
     }
 
     [Fact]
