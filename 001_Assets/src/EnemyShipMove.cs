@@ -72,6 +72,7 @@ public class EnemyShipMove : ShipMove {
     {
         // The heading to the player is only refreshed inside the Attack_CSP range. Otherwise
         // angle0 keeps its last value.
+        distance = Vector3.Distance(transform.position, playership.position);
         if (myAttrablte.Attack_CSP > 0 && distance < myAttrablte.Attack_CSP)
         {
             targetDir0 = playership.position - transform.position;

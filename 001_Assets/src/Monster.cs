@@ -81,7 +81,7 @@ public class Monster : MonsterBase {
 		BulletBase bullet = other_GameObject.GetComponent<BulletBase> ();
 		// Bullet attack minus defense; a weak bullet leaves HP and smoke unchanged.
 		int dam = bullet.myattack - Defense;
-		if (dam > 0) {
+		if (dam > 0 && Hp > 0) {
 			Hp-=dam;
 			PlaySmoke();
 

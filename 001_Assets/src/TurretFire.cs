@@ -50,7 +50,7 @@ public class TurretFire : MonoBehaviour
         {
             // A turret that cannot pitch is tilted once to its fixed elevation; later checks read
             // this barrel pose.
-            barrel.Rotate(barrel.right, -1f * turretData.V_AngleRange);
+            barrel.Rotate(Vector3.right, -1f * turretData.V_AngleRange);
         }
     }
 
@@ -118,7 +118,7 @@ public class TurretFire : MonoBehaviour
         else
         {
             //不可转动开火不受调整旋转限制，只受死亡范围限制
-            _atrFire = true;
+            _atrFire = _atr == AttackRangeType.IN_ATTACK;
         }
 
         if (turretData.IsVCanMove)
@@ -127,8 +127,7 @@ public class TurretFire : MonoBehaviour
             {
                 Quaternion _qtr = Quaternion.LookRotation(myship.position - barrel.position);
                 Vector3 _newEuler = new Vector3(_qtr.eulerAngles.x, barrel.eulerAngles.y, barrel.eulerAngles.z);
-                // Slerping Euler vectors can take the long way round when angles wrap past 0/360.
-                barrel.eulerAngles = Vector3.Slerp(barrel.eulerAngles, _newEuler, 10 * Time.deltaTime);
+                barrel.rotation = Quaternion.Slerp(barrel.rotation, Quaternion.Euler(_newEuler), 10 * Time.deltaTime);
                 if (_atr == AttackRangeType.IN_ATTACK)
                 {
                     _avrFire = true;
@@ -138,10 +137,10 @@ public class TurretFire : MonoBehaviour
         else
         {
             //不可转动开火不受调整旋转限制，只受死亡范围限制
-            _avrFire = true;
+            _avrFire = _atr == AttackRangeType.IN_ATTACK;
         }
 
-        // Fires only when both axes allow it; a fixed axis never blocks firing.
+        // Fires only when both axes allow it; a fixed axis allows it only within the attack distance.
         if (_atrFire && _avrFire)
         {
             FireCDTimer();
@@ -234,11 +233,10 @@ public class TurretFire : MonoBehaviour
         {
             GameObject _des = null;
             CacheManager.instance.PopFromCache(turretData.FireEffect, out _des); //开火特效Game object
-            // Local values are set without a parent, so the effect lands at the parent-space
-            // origin, not at the muzzle.
             _des.transform.localEulerAngles = new Vector3(0, 0, 0);
             _des.transform.localPosition = Vector3.zero;
             _des.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+            _des.transform.position = spawn.position;
         }
     }
 
@@ -266,7 +264,7 @@ public class TurretFire : MonoBehaviour
                 // Damage less than or equal to Defense is dropped, with no minimum.
                 int _hurt = _bulletScript.myattack - turretData.Defense;
 
-                if (_hurt > 0)
+                if (_hurt > 0 && !turretData.IsDie)
                 {
                     turretData.Hp -= _hurt;
                     PlaySmoke();
@@ -338,7 +336,6 @@ public class TurretFire : MonoBehaviour
     //炮台被击毁
     private void Die()
     {
-        // Removal, the destroy and the base swap happen only when a DieEffect is set.
         if (turretData.DieEffect != null)
         {
             GameObject _des = null;
@@ -347,22 +344,24 @@ public class TurretFire : MonoBehaviour
             _des.transform.localPosition = Vector3.zero;
             _des.transform.localScale = Vector3.one;
             _des.transform.position = transform.position;
+        }
 
-            //新加入的
-            if (hasBaoZhaEffect)
-            {
-				baozhaEffect.SetActive(true);
-            }
+        //新加入的
+        if (hasBaoZhaEffect)
+        {
+			baozhaEffect.SetActive(true);
+        }
 
-            TurretManager.instance.RemoveTurret(transform);
-            //为完成关卡加入
-            Destroy(transform.parent.gameObject, 0.2f);
-         
-            if (TurretBaseIntact != null && TurretBaseBroken != null)
-            {
-				TurretBaseIntact.gameObject.SetActive(false);
-				TurretBaseBroken.gameObject.SetActive(true);
-            }
+        // Stops firing during the 0.2 s before the destroy.
+        enabled = false;
+        TurretManager.instance.RemoveTurret(transform);
+        //为完成关卡加入
+        Destroy(transform.parent.gameObject, 0.2f);
+     
+        if (TurretBaseIntact != null && TurretBaseBroken != null)
+        {
+			TurretBaseIntact.gameObject.SetActive(false);
+			TurretBaseBroken.gameObject.SetActive(true);
         }
     }
 

@@ -29,7 +29,7 @@ public class TurretManager : MonoBehaviour {
 	public void ChangeScene()
 	{
 		GL.Clear (false, true, Color.black);
-		Application.LoadLevel(string.Empty);
+		GameSceneManager.GetInstance().GoToNextScene();
 	}
     public void AddTurret(Transform item)
     {

@@ -6,7 +6,7 @@ using Xunit;
 public class TurretMonsterTests : SeaTest
 {
     /// <summary>A shore turret facing the player's side (-z), tagged Enemy as the turrets are, with its manager.</summary>
-    TurretFire Turret(Vector3 at)
+    TurretFire Turret(Vector3 at, bool pitch = false)
     {
         Host.RegisterAsset("Audios/Turret/XZP_attack_pao02", AudioClip.Create("pao", 44100, 1, 44100, false));
         new GameObject("TurretManager").AddComponent<TurretManager>();
@@ -22,7 +22,7 @@ public class TurretMonsterTests : SeaTest
         b.AddComponent<TurretAnimation>();
         var t = b.AddComponent<TurretFire>();
         t.turretData = new TurretData { Hp = 100, Attack = 40, Defense = 10, Bullet = Shell(Host.NewPrefab("Turret/TurretBullet"), 0, null),
-            FireEffect = Host.NewPrefab("Turret/TurretFire"), DieEffect = Host.NewPrefab("Turret/TurretDie") };
+            FireEffect = Host.NewPrefab("Turret/TurretFire"), DieEffect = Host.NewPrefab("Turret/TurretDie"), V_CanRotation = pitch };
         t.TurretBaseIntact = Node(root, "Intact");
         t.TurretBaseBroken = new GameObject("Broken");
         t.TurretBaseBroken.SetActive(false);
@@ -38,6 +38,7 @@ public class TurretMonsterTests : SeaTest
     {
         Enter("Haijun_jianyu");
         var t = Turret(new Vector3(0, 5, 40));
+        Assert.Equal(0.71f, t.transform.Find("Barrel").forward.y, 2); // a fixed barrel is raised by its 45 degrees
         t.GetComponent<Animator>().Play("Tow_Mortar_bron");
         player.transform.position = new Vector3(10, 0, -20);
         Host.Run(1f);
@@ -59,6 +60,7 @@ public class TurretMonsterTests : SeaTest
         Assert.InRange(shot.GetComponent<Rigidbody>().velocity.magnitude, 29f, 32f);
         Assert.True(t.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(1, Named("TurretFire"));
+        Assert.True(Vector3.Distance(GameObject.Find("TurretFire(Clone)").transform.position, t.transform.Find("Barrel/spawn").position) < 1);
         Host.Run(2.2f);
         Assert.Equal(2, Named("TurretFire"));
 
@@ -71,6 +73,27 @@ public class TurretMonsterTests : SeaTest
         Assert.True(t.baozhaEffect.activeSelf && t.TurretBaseBroken.activeSelf);
         Host.Run(0.3f);
         Assert.True(t == null);
+
+        TurretManager.instance.ChangeScene();
+        Host.Run(2.5f);
+        Assert.Equal("zhangyu_01", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void APitchingTurretFollowsATargetThatRisesAboveItsBarrelTheShortWay()
+    {
+        Enter("Haijun_jianyu");
+        var barrel = Turret(new Vector3(0, 5, 40), true).transform.Find("Barrel");
+        player.transform.position = new Vector3(0, 0, 15);
+        Host.Run(1f);
+        Assert.True(Vector3.Angle(barrel.forward, player.transform.position - barrel.position) < 1);
+        player.transform.position = new Vector3(0, 10, 15);
+        for (int i = 0; i < 25; i++)
+        {
+            Host.Step();
+            Assert.True(Vector3.Angle(barrel.forward, player.transform.position - barrel.position) < 23);
+        }
+        Assert.True(Vector3.Angle(barrel.forward, player.transform.position - barrel.position) < 1);
     }
 
     [Fact]
@@ -140,6 +163,7 @@ public class TurretMonsterTests : SeaTest
         Hit(body, 30);
         Assert.False(m.smokeInfo[0].EffectTransform.gameObject.activeSelf);
         Assert.True(m.smokeInfo[1].EffectTransform.gameObject.activeSelf);
+        Hit(body, 50);
         Hit(body, 50);
         Assert.Equal(1, Named("MonsterDie"));
         Host.Run(2.5f);
