@@ -162,7 +162,7 @@ public class DamageEffect : MonoBehaviour
         GameObject obj = null;
         // Assumes the cache returns an object; if it is empty, obj stays null and the next line
         // throws.
-        CacheManager.instance.PopFromCache(effect, out obj);
+        CacheManager.instance.PopFromCache(biteEffect, out obj);
         obj.transform.parent = canvas;
         obj.transform.localPosition = new Vector3(uiposx, uiposy, 0);
         // The effect hands itself back to the cache through FPSDeleteEffect, so every pooled

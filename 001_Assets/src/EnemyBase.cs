@@ -709,12 +709,12 @@ public class EnemyBase : MonoBehaviour
             _splineMove.lockRotation = AxisType;
             _splineMove.StartMove();
             _splineMove.lockRotation = AxisType;
-            // Replaces every waypoint listener with null, so the route-end callback from SetRoute
-            // no longer fires on this path.
+            // Replaces every waypoint listener with an empty one, so the route-end callback from
+            // SetRoute no longer fires on this path.
             for (int i = 0; i != _splineMove.events.Count; i++)
             {
                 _splineMove.events[i].RemoveAllListeners();
-                _splineMove.events[i].AddListener(null);
+                _splineMove.events[i].AddListener(delegate () { });
             }
         }
     }

@@ -59,7 +59,7 @@ public class EnemyGhostHead: MonoBehaviour
 		_SoundPlaye = gameObject.GetComponent<AudioSource>();
 		_SoundPlaye.playOnAwake = false;
 		_AttackSound = Resources.Load( _AudioPath+"Smash_BodyCrush_BonesBreak")as AudioClip;
-		// Fully 3D sound so the death crack is heard from the head's position.
+		// Fully 3D sound; the death crack itself plays through PlayClipAtPoint so it outlives the head.
 		_SoundPlaye.spatialBlend = 1f;
 	}
 	private void Start ()
@@ -177,7 +177,7 @@ public class EnemyGhostHead: MonoBehaviour
 	/// </summary>
 	public void DeathEffect ()
 	{
-		_SoundPlaye.Play ();
+		AudioSource.PlayClipAtPoint (_AttackSound, _Collider.transform.position);
 		GameObject DeathEffect = FPSEnemyManager.GetInstance ().NewGameObject (_DeathEffect);
 		DeathEffect.transform.position = _Collider.transform.position;
 		DeathEffect.transform.eulerAngles = _Collider.transform.eulerAngles;

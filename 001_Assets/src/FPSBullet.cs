@@ -80,8 +80,8 @@ public class FPSBullet:MonoBehaviour
 		}
 
 
-		// _Hit is set to true only in Awake, so a pooled bullet registers just one hit across
-		// reuses.
+		// FPSOpenFire.NewBullet sets _Hit back to true each time it fires a pooled bullet, so every
+		// shot registers one hit.
 		_Hit = false;
 		if (collision.gameObject.GetComponent<FPSEenmyInjuredSites>()) {
 			collision.gameObject.GetComponent<FPSEenmyInjuredSites>().DeleteEnemy();

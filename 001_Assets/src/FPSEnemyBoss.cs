@@ -162,8 +162,8 @@ public class FPSEnemyBoss : EnemyBase
         _RecordTimeState = false;
         if (_SkillData._SkillType == BossSkillType.Attack)
         {
-            // Each interruption lowers the remaining _Number; NextSkill only advances once it
-            // reaches 0.
+            // Each interruption lowers the remaining _Number; while some remain the strike starts
+            // again after the injured clip, and only at 0 the next skill follows.
             _SkillData._KeyJoint._Number--;
             SetSkillAnimation(_SkillData._KeyJoint._Injured.name);
             _Animation[_SkillData._KeyJoint._Attack.name].speed = 1f;
@@ -172,8 +172,8 @@ public class FPSEnemyBoss : EnemyBase
                 SetPath(_SkillData._KeyJoint._InjuredPath, true, _SkillData._KeyJoint._Injured.length, SWS.splineMove.LoopType.none, SWS.splineMove.TimeValue.time,  DG.Tweening.AxisConstraint.W);
 
             }
-            // The next skill starts when the injured clip finishes, so it is not cut short.
-            Invoke("SetSkill", _SkillData._KeyJoint._Injured.length);
+            // The next skill or strike starts when the injured clip finishes, so it is not cut short.
+            Invoke(_SkillData._KeyJoint._Number > 0 ? "EnemyBossMoverEnd" : "SetSkill", _SkillData._KeyJoint._Injured.length);
         }
         else if (_SkillData._Teleporting._Injured != null)
         {
@@ -520,6 +520,7 @@ public class FPSEnemyBoss : EnemyBase
                         if (_RecordTime > _SkillData._KeyJoint._Attack.length + _SkillData._KeyJoint._TimeLong)
                         {
                             _SkillCount++;
+                            _RecordTimeState = false;
                             if (_SkillCount >= _SkillMax)
                             {
                                 // Return here because SetSkill has already replaced _SkillData;
@@ -527,7 +528,6 @@ public class FPSEnemyBoss : EnemyBase
                                 SetSkill();
                                 return;
                             }
-                            _RecordTimeState = false;
                             SetAction(_SkillData._KeyJoint._StartTime, _SkillData._KeyJoint._EndTime, _SkillData._KeyJoint._TimeLong, _SkillData._KeyJoint._Attack.name);
                             _SkillData._Path = string.Empty;
                         }
@@ -802,7 +802,7 @@ public class FPSEnemyBoss : EnemyBase
 
         enemyMoverEndListener = _splineMove.events[_splineMove.pathContainer.waypoints.Length - 1];
         enemyMoverEndListener.RemoveAllListeners();
-        enemyMoverEndListener.AddListener(null);
+        enemyMoverEndListener.AddListener(delegate () { });
     }
 
     /// <summary>

@@ -156,6 +156,7 @@ public class FPSEnemyManager : MonoBehaviour {
 			if (_RecordList[i].EnemyWaveState == EnemyWaveState.CALL) 
 			{
 				for (int j = 0; j != _RecordList[i].EnemyList.Count; j++) {
+					_SoulList.Remove(_RecordList[i].EnemyList[j]);
 					GameObject.Destroy(_RecordList[i].EnemyList[j].gameObject);
 					_RecordList[i].EnemyList[j] = null;
 				}

@@ -51,9 +51,9 @@ public class FPSKeyJoint : MonoBehaviour {
 	public void Hit(float HitLife)
 	{
 		_LifeMix -= HitLife;
-		// Hides the first plane with effect 0 the first time this runs, since it stays hidden
-		// afterwards; the test is against life at or above half.
-		if (_LifeMiddle <= _LifeMix && _PlaneList[0].gameObject.activeSelf) {
+		// Hides the first plane with effect 0 the first time life falls to half or below, since it
+		// stays hidden afterwards.
+		if (_LifeMix <= _LifeMiddle && _PlaneList[0].gameObject.activeSelf) {
 			_PlaneList[0].gameObject.SetActive(false);
 			NewEff(0);
 		}

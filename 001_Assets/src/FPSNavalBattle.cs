@@ -20,6 +20,7 @@ public class FPSNavalBattle : MonoBehaviour {
 	void Awake()
 	{
 		_Transform = transform;
+		_splineMove = gameObject.GetComponent<splineMove>();
 		_this = this;
 	}
 	
@@ -56,8 +57,8 @@ public class FPSNavalBattle : MonoBehaviour {
 	public void SetJumpData(string dat1, string dat2)
 	{
 		Debug.Log(dat1);
-		// Throws if dat1 is not a registered path; _splineMove is never assigned in this class, so
-		// these calls need it set.
+		// Throws if dat1 is not a registered path; _splineMove is the mover on this object, taken
+		// in Awake.
 		_splineMove.SetPath(WaypointManager.Paths[dat1]);
 		_splineMove.Resume();
 		// After 3 s the mover switches to the second path given as dat2.

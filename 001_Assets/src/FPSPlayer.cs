@@ -179,8 +179,8 @@ public class FPSPlayer : MonoBehaviour {
         if (_InjuredSource != null) {
 			_PlaySource.Play();
         }
-		// At zero or below the death sequence runs; further hits during it can run it again.
-		if (_Attribute.LifeMix <= 0) 
+		// At zero or below the death sequence runs once; further hits during it only take life.
+		if (_Attribute.LifeMix <= 0 && FPSStateManager.Instance._State != FPSState.DEATH) 
 		{
 			if (FPSEnemyManager.GetInstance() != null && FPSEnemyManager.GetInstance()._Boss != null) 
 			{

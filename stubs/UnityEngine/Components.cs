@@ -223,6 +223,18 @@ namespace UnityEngine
         {
             if (oneShot != null) oneShotLeft = Math.Max(oneShotLeft, oneShot.length);
         }
+        // As the engine does: a 3D source on a new object, removed when the clip ends (a null clip throws).
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.spatialBlend = 1f;
+            source.volume = volume;
+            source.Play();
+            Object.Destroy(go, clip.length * (Time.timeScale < 0.01f ? 0.01f : Time.timeScale));
+        }
 
         internal override void OnEngineAwake() { if (playOnAwake) Play(); }
 
@@ -542,7 +554,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { Calls.Add(call); }
         public void RemoveListener(UnityAction call) { Calls.Remove(call); }
         public void RemoveAllListeners() { Calls.Clear(); }
-        public void Invoke() { foreach (var c in Calls.ToArray()) if (c != null) c(); }
+        public void Invoke() { foreach (var c in Calls.ToArray()) c(); }   // a null listener throws, as in the engine
     }
 
     [Serializable]
@@ -553,7 +565,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
         public void RemoveAllListeners() { Calls.Clear(); }
-        public void Invoke(T0 arg0) { foreach (var c in Calls.ToArray()) if (c != null) c(arg0); }
+        public void Invoke(T0 arg0) { foreach (var c in Calls.ToArray()) c(arg0); }
     }
 }
 

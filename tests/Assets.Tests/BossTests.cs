@@ -29,7 +29,7 @@ public class BossTests : FpsScene
     void BuildBoss(float life = 100f)
     {
         BuildFps(life);
-        foreach (var s in new[] { haha, deathSound, Sound("Hit_Axe_flesh_01") }) Host.RegisterAsset("Audios/FPS/" + s.name, s);
+        foreach (var s in new[] { haha, deathSound, Sound("Hit_Axe_flesh_01"), Sound("Smash_BodyCrush_BonesBreak") }) Host.RegisterAsset("Audios/FPS/" + s.name, s);
         var joint = Host.NewPrefab("Prefabs/FPS/FPSKeyJoint_1");
         joint.AddComponent<SphereCollider>().radius = 1f;
         var kj = joint.AddComponent<FPSKeyJoint>();
@@ -127,7 +127,8 @@ public class BossTests : FpsScene
         Assert.Same(haha, Boss._SoundPlaye.clip);
         Assert.True(Boss._SoundPlaye.isPlaying);
 
-        Assert.True(Until(() => Skill == BossSkillType.Attack, 5f));
+        var log = Logged(() => Assert.True(Until(() => Skill == BossSkillType.Attack, 5f)));
+        Assert.DoesNotContain("NullReferenceException", log); // the move path's waypoints carry no null listener
         Near(new Vector3(3f, 0f, 6f), Boss.transform.position);
         Assert.True(Until(() => player.transform.position.z < -0.99f, 0.5f));
         Assert.True(Until(() => Boss._ShowJointLis.Count == 2, 1f));
@@ -143,6 +144,7 @@ public class BossTests : FpsScene
         var head = Boss._GhostHead[1].GetComponent<EnemyGhostHead>();
         Assert.True(Until(() => head._State == GhostHeadMoverState.ATTACKSTATR, 5f));
         Assert.True((head._Hover - player._GhostHeadPosition[1].position).magnitude < 0.1f);
+        Assert.True(Until(() => Live<FPSDeleteEffect>().Any(e => e.name == "FPS_yaohen(Clone)"), 5f)); // a bite shows the bite mark
         Assert.True(Until(() => Skill == BossSkillType.Death, 10f));
         Assert.Equal(40f - 2 * 5f, player._Attribute.LifeMix);
 
@@ -222,6 +224,39 @@ public class BossTests : FpsScene
         Assert.Equal(BossSkillType.LoopCall, Skill);
         Minions().Single(m => m._EnemyState != EnemyState.DEATH).DeleteEnemy();
         Assert.True(Until(() => Boss == null, 4f));
+    }
+
+    [Fact]
+    public void AnAttackAfterAnAttackStrikesOnlyOnceItsEntryWalkEnds()
+    {
+        BuildBoss();
+        var second = NewSkill(BossSkillType.Attack);
+        second._Path = "BossStep";
+        Route("BossStep", new Vector3(0f, 0f, 6f), new Vector3(10f, 0f, 6f));
+        SpawnBoss(NewSkill(BossSkillType.Attack), second);
+
+        Assert.True(Until(() => Boss._BossAttribute._EnemyBossState.Count == 0, 8f));
+        Host.Run(0.6f);
+        Assert.True(Boss.transform.position.x < 9f);
+        Assert.Empty(Boss._ShowJointLis);
+        Assert.True(Until(() => Boss._ShowJointLis.Count == 2, 2f));
+        Near(new Vector3(10f, 0f, 6f), Boss.transform.position);
+    }
+
+    [Fact]
+    public void DestroyingTheCallWavesTakesTheirEnemiesOutOfTheSoulAttacks()
+    {
+        BuildBoss();
+        var call = NewSkill(BossSkillType.Call);
+        call._CallData._WaveIDList.Add(5);
+        CallWave(5);
+        data._EnemyWaveData.Last().AttackInterval = 2f;
+        SpawnBoss(call);
+        Assert.True(Until(() => Minions().Length == 1, 1f));
+        Assert.Single(manager._SoulList);
+
+        manager.DestroyBossEnemy();
+        Assert.Empty(manager._SoulList);
     }
 
     [Fact]

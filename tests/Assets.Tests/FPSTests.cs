@@ -283,6 +283,24 @@ public class FPSTests : FpsScene
     }
 
     [Fact]
+    public void TheNavalBattleJumpsAlongItsPathAndMovesOnToTheNextAfterThreeSeconds()
+    {
+        BuildFps();
+        var naval = player.gameObject.AddComponent<FPSNavalBattle>();
+        naval._Camera = player._Camera;
+        naval._FPSOpenFire = player._FPSOpenFire[0];
+        var jump = Route("NavalJump", new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 5f));
+        var land = Route("NavalLand", new Vector3(0f, 0f, 10f));
+        Host.Step();
+
+        naval.SetJumpData("NavalJump", "NavalLand");
+        Host.Run(1.5f);
+        Assert.Equal(jump.waypoints[1].position, player.transform.position);
+        Host.Run(3f);
+        Assert.Equal(land.waypoints[0].position, player.transform.position);
+    }
+
+    [Fact]
     public void BulletsDispatchToTheTargetTheyHit()
     {
         BuildFps();
