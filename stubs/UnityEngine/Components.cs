@@ -223,17 +223,16 @@ namespace UnityEngine
         {
             if (oneShot != null) oneShotLeft = Math.Max(oneShotLeft, oneShot.length);
         }
-        // As the engine does: a 3D source on a new object, removed when the clip ends (a null clip throws).
+        // A source of its own at the point, removed once the clip has played (a null clip throws).
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
         {
             var go = new GameObject("One shot audio");
             go.transform.position = position;
             var source = go.AddComponent<AudioSource>();
             source.clip = clip;
-            source.spatialBlend = 1f;
             source.volume = volume;
             source.Play();
-            Object.Destroy(go, clip.length * (Time.timeScale < 0.01f ? 0.01f : Time.timeScale));
+            Object.Destroy(go, clip.length);
         }
 
         internal override void OnEngineAwake() { if (playOnAwake) Play(); }
