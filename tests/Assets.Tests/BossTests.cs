@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The boss fight (J18), in the FPS scene FpsScene builds: the boss prefab with its bones and skill queue, the
+/// The boss fight, in the FPS scene FpsScene builds: the boss prefab with its bones and skill queue, the
 /// weak-point and ghost-head prefabs, the boss's sounds, SWS paths and the boss wave in FPSData.
 /// </summary>
 public class BossTests : FpsScene

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>NPC dialogue, subtitles and hints (J15). Each test builds the NPC objects its job needs; where the engine's
+/// <summary>NPC dialogue, subtitles and hints. Each test builds the NPC objects its job needs; where the engine's
 /// animator would enter a line's state it calls Play, and animation events are sent as messages, as the engine would.</summary>
 public class DialogueTests : GameTest
 {

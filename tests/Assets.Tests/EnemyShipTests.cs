@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Enemy warships, fleet aggro and the route edge (J9).</summary>
+/// <summary>Enemy warships, fleet aggro and the route edge.</summary>
 public class EnemyShipTests : SeaTest
 {
     Transform fleet;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Gaze, teleport, captain-room equipment and scene triggers (J12-J14); each test builds the scene objects its job needs.</summary>
+/// <summary>Gaze, teleport, captain-room equipment and scene triggers; each test builds the scene objects its job needs.</summary>
 public class InteractionTests : GameTest
 {
     static GameObject Obj(string name, Vector3 pos = default(Vector3), Transform parent = null)
@@ -48,7 +48,7 @@ public class InteractionTests : GameTest
 
     static void Hold(KeyCode key, bool held) { Host.SetKey(key, held); Host.Step(); }
 
-    // ---- J12 gaze and teleport ----
+    // ---- gaze and teleport ----
 
     [Fact]
     public void GazeShowsTheGatePanelAndItsKeyGoesOnWithinReachPastOffMaskObjects()
@@ -270,7 +270,7 @@ public class InteractionTests : GameTest
         Assert.Equal(destination.transform.position, player.transform.position);
     }
 
-    // ---- J13 captain-room equipment ----
+    // ---- captain-room equipment ----
 
     /// <summary>A panel of items: gaze buttons tagged UI whose RayFocus marker shows the fitted one.</summary>
     static GameObject Panel(string part, params int[] ids)
@@ -434,7 +434,7 @@ public class InteractionTests : GameTest
         Assert.Equal(new[] { 5002, 4002, 2001, 3002 }, new[] { "CF", "CT", "CSP", "CXP" }.Select(p => PlayerPrefs.GetInt("Player_" + p)));
     }
 
-    // ---- J14 triggers and scripted scenes ----
+    // ---- triggers and scripted scenes ----
 
     static GameObject Trigger(TriggerType type, Vector3 pos, GameObject boss = null)
     {

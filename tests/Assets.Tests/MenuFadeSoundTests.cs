@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J2 timed exits, J3 fades, J4 menu and back button, J5 music and sound, J19 analytics.</summary>
+/// <summary>Timed exits, fades, menu and back button, music and sound, analytics.</summary>
 public class MenuFadeSoundTests : GameTest
 {
     static GameSceneManager Scenes { get { return GameSceneManager.GetInstance(); } }

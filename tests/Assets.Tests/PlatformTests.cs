@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J20: the platform SDK bridges, Android through the engine's JNI stand-in, iOS through the native stand-in library.</summary>
+/// <summary>The platform SDK bridges, Android through the engine's JNI stand-in, iOS through the native stand-in library.</summary>
 public class PlatformTests : GameTest
 {
     static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }

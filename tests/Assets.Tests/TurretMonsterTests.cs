@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Shore turrets (J10), sea monsters, gate bosses and homing shots (J11).</summary>
+/// <summary>Shore turrets, sea monsters, gate bosses and homing shots.</summary>
 public class TurretMonsterTests : SeaTest
 {
     /// <summary>A shore turret facing the player's side (-z), tagged Enemy as the turrets are, with its manager.</summary>
@@ -114,7 +114,7 @@ public class TurretMonsterTests : SeaTest
         Assert.Contains(t.transform, TurretManager.instance.turretList);
     }
 
-    // ---- J11 sea monsters, gates and homing shots ----
+    // ---- sea monsters, gates and homing shots ----
 
     [Fact]
     public void ASeaMonsterStrikesOnItsCooldownTakesShotsAndDiesIntoTheNextScene()

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using VRStandardAssets.Utils;
 using Xunit;
 
-/// <summary>J21: the small visual and debug utilities, each run from its component's own messages.</summary>
+/// <summary>The small visual and debug utilities, each run from its component's own messages.</summary>
 public class UtilityTests : GameTest
 {
     static GameObject WithMesh(string name, Transform parent, Vector3 position, params Vector3[] vertices)
