@@ -180,12 +180,12 @@ public class DamageEffect : MonoBehaviour
         // Each call adds a new follower to the list; the remove branch changes nothing.
         if (add)
         {
-            GameObject obj1 = Instantiate(Resources.Load(attackPointEffect)) as GameObject;
-            obj1.GetComponent<AttackPoint>().followGo = tran;
-            obj1.transform.parent = tran;
-            obj1.transform.localScale = Vector3.one * 0.2f;
-            obj1.transform.localPosition = Vector3.zero;
-            attackPartArr.Add(obj1);
+            GameObject attackPart = Instantiate(Resources.Load(attackPointEffect)) as GameObject;
+            attackPart.GetComponent<AttackPoint>().followGo = tran;
+            attackPart.transform.parent = tran;
+            attackPart.transform.localScale = Vector3.one * 0.2f;
+            attackPart.transform.localPosition = Vector3.zero;
+            attackPartArr.Add(attackPart);
             isShake = true;
         }
         else
@@ -206,10 +206,10 @@ public class DamageEffect : MonoBehaviour
     {
         // The effect sits at the screen midpoint of the swing start and end and is turned along
         // the swing direction.
-        Vector3 position = Camera.main.WorldToScreenPoint(startVector3);
-        Vector3 position1 = Camera.main.WorldToScreenPoint(endVector3);
-        Vector3 damepos = (position + position1) * 0.5f;
-        Vector3 position2 = Camera.main.WorldToScreenPoint(enemyPos);
+        Vector3 startScreenPos = Camera.main.WorldToScreenPoint(startVector3);
+        Vector3 endScreenPos = Camera.main.WorldToScreenPoint(endVector3);
+        Vector3 damepos = (startScreenPos + endScreenPos) * 0.5f;
+        Vector3 enemyScreenPos = Camera.main.WorldToScreenPoint(enemyPos);
         forVector3 = centerEyeAnchor.forward;
         // Flattened to the horizontal so the pitch of the target does not change the angle.
         Vector3 dirVector = enemyPos - centerEyeAnchor.position;
@@ -220,7 +220,7 @@ public class DamageEffect : MonoBehaviour
         float angle = Mathf.Acos(Vector3.Dot(forVector3, dirVector)) * Mathf.Rad2Deg;  //点击的位置和相机方向的夹角，大于60度做边缘伤害，小于60度正常显示伤害
         if (angle <= 60)
         {
-            position.z = position1.z;
+            startScreenPos.z = endScreenPos.z;
             float percentX = damepos.x / Screen.width;
             float percentY = damepos.y / Screen.height;
             float uiposx = canvas_rect_transform.sizeDelta.x * (percentX - 0.5f);
@@ -233,7 +233,7 @@ public class DamageEffect : MonoBehaviour
             obj.transform.localPosition = new Vector3(uiposx, uiposy, 10);
             // Vector3.Angle is unsigned (0 to 180), so swings mirrored across canvas.up get the
             // same rotation.
-            obj.transform.localRotation = Quaternion.Euler(0, 0, Vector3.Angle(position - position1, canvas.up));
+            obj.transform.localRotation = Quaternion.Euler(0, 0, Vector3.Angle(startScreenPos - endScreenPos, canvas.up));
             obj.GetComponent<FPSDeleteEffect>().PushToCache();
 
         }
