@@ -70,8 +70,7 @@ public class AndroidPlatform : BasePlatform
     /// 玩家唯一标识符
     /// </summary>
     private string GetUIN() {
-        string result = jo.Call<string>("SDKGetUIN");
-        return result;
+        return jo.Call<string>("SDKGetUIN");
     }
 
     /// <summary>
@@ -102,16 +101,14 @@ public class AndroidPlatform : BasePlatform
     /// 获取当前登录信息
     /// </summary>
     private bool GetCurLoginState() {
-        bool result = jo.Call<bool>("SDKGetLoginState");
-        return result;
+        return jo.Call<bool>("SDKGetLoginState");
     }
 
     /// <summary>
     /// 得到登录的SessionID
     /// </summary>
     private string GetSessionID() {
-        string result = jo.Call<string>("SDKGetSessionID");
-        return result;
+        return jo.Call<string>("SDKGetSessionID");
     }
 
     /// <summary>
@@ -138,8 +135,7 @@ public class AndroidPlatform : BasePlatform
         // jo exists.
         AndroidInit();
 
-        string ret = jo.Call<string>("SDKGetOSType");
-        return ret;
+        return jo.Call<string>("SDKGetOSType");
     }
 
     /// <summary>
