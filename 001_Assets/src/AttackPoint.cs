@@ -26,8 +26,7 @@ public class AttackPoint : MonoBehaviour {
             transform.LookAt(player);
             // This uses the original local position plus 0.2 units toward the player, so the
             // offset does not build up from frame to frame.
-            Vector3 temp = init_pos + transform.forward * 0.2f;
-            transform.localPosition = temp;
+            transform.localPosition = init_pos + transform.forward * 0.2f;
         }
 	}
 
