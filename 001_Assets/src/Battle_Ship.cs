@@ -579,12 +579,12 @@ public class Battle_Ship : MonoBehaviour
     {
         if (name == "0") { return null; }
 
-        GameObject shipCF = (GameObject)Instantiate(Resources.Load("Ship/Prefabs/" + name));
-        shipCF.transform.parent = parent;
-        shipCF.transform.localPosition = Vector3.zero;
-        shipCF.transform.localRotation = Quaternion.identity;
-        shipCF.transform.localScale = Vector3.one;
-        return shipCF;
+        GameObject shipPart = (GameObject)Instantiate(Resources.Load("Ship/Prefabs/" + name));
+        shipPart.transform.parent = parent;
+        shipPart.transform.localPosition = Vector3.zero;
+        shipPart.transform.localRotation = Quaternion.identity;
+        shipPart.transform.localScale = Vector3.one;
+        return shipPart;
     }
 
     /// <summary>
