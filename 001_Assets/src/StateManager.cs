@@ -30,7 +30,7 @@ public class StateManager : MonoBehaviour
 	{
 		// A language value of 0 picks the default talk data file, any other value picks the
 		// English one.
-		LocalData.fileNames.Add((int)language==0?"TalkingData":"TalkingDataEng");
+		LocalData.fileNames.Add(language==Language.CNS?"TalkingData":"TalkingDataEng");
 		// Data is loaded only once; if the table is already filled from an earlier scene, loading
 		// is skipped.
 		if (LocalData.EquitTempleteDataArray.Count == 0) {	
