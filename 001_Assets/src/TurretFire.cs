@@ -373,12 +373,12 @@ public class TurretFire : MonoBehaviour
         Vector3 vtrans = myship.position;
         vtrans.y = transform.position.y;
         // Horizontal distance only; height differences are ignored.
-        float angle = Vector3.Distance(transform.position, vtrans);
-        if (angle > turretData.RadarDistance)
+        float distance = Vector3.Distance(transform.position, vtrans);
+        if (distance > turretData.RadarDistance)
         {
             ret = AttackRangeType.OUT_RADAR;
         }
-        else if (angle >= turretData.AttackDistance && angle <= turretData.RadarDistance)
+        else if (distance >= turretData.AttackDistance && distance <= turretData.RadarDistance)
         {
             ret = AttackRangeType.BETWEEN_ATTACK_RADAR;
         }
