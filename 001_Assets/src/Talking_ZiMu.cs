@@ -98,10 +98,10 @@ public class Talking_ZiMu : TiShiManagerBase
 
     }
 
-    public void LoadText(int index)
+    public void LoadText(int _secId)
     {
         // Loads the section by id and shows its first sentence without sound.
-        _talkingDataList = TalkingManager.GetInstance().GetSectionIdData(index);
+        _talkingDataList = TalkingManager.GetInstance().GetSectionIdData(_secId);
 
         iniText.text = _talkingDataList[0].GetNameAndWordString(false); ;
         iniText.transform.position = CameraPoint.position;
