@@ -8,7 +8,7 @@ public class Manager : MonoBehaviour
 {
     [HideInInspector]
     public bool ShowFPS;
-    Transform go;
+    Transform fpsText;
     private int PreSceneIndex;
     private int SceneIndex;
     private float pressTime;
@@ -20,13 +20,13 @@ public class Manager : MonoBehaviour
         // loaded since the last check.
         PreSceneIndex = SceneIndex = Application.loadedLevel;
         DontDestroyOnLoad(this.gameObject);
-        go = this.transform.FindChild("CameraCursor/Canvas/Text");
+        fpsText = this.transform.FindChild("CameraCursor/Canvas/Text");
     }
     void Start()
     {
-        if (go != null)
+        if (fpsText != null)
         {
-            go.GetComponent<UnityEngine.UI.Text>().enabled = this.ShowFPS;
+            fpsText.GetComponent<UnityEngine.UI.Text>().enabled = this.ShowFPS;
         }
     }
     // Update is called once per frame
