@@ -336,57 +336,57 @@ public class PlayerBattle_ship : Battle_Ship {
     /// becomes the head anchor that all aiming reads. DayDream leaves both transforms unset.
     /// </summary>
     void ChangeDeviceInit() {
-        GameObject obj = null;
+        GameObject cameraRig = null;
         switch (StateManager.instance.devicetype) {
             case DeviceType.Oculus:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/Oculus/OVRCameraRigShip")));
-                VRCamareTransform = obj.transform;
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/Oculus/OVRCameraRigShip")));
+                VRCamareTransform = cameraRig.transform;
                 VRCentertra = VRCamareTransform.FindChild("TrackingSpace/CenterEyeAnchor");
                 break;
             case DeviceType.DayDream:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/DayDreamCamera")));
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/DayDreamCamera")));
                 break;
             case DeviceType.AntVr:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/AntVR/AntCameraShip")));
-                VRCamareTransform = obj.transform;
-                VRCentertra = obj.transform.FindChild("AntCameraTotal");
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/AntVR/AntCameraShip")));
+                VRCamareTransform = cameraRig.transform;
+                VRCentertra = cameraRig.transform.FindChild("AntCameraTotal");
                 break;
             case DeviceType.ThreeGlasses:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/3Glasses_ship")));
-                VRCamareTransform = obj.transform;
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/3Glasses_ship")));
+                VRCamareTransform = cameraRig.transform;
                 VRCentertra = VRCamareTransform.FindChild("3Glasses");
                 break;
             case DeviceType.DpVr:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/DpnCameraRig_ship")));
-                VRCamareTransform = obj.transform;
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/DpnCameraRig_ship")));
+                VRCamareTransform = cameraRig.transform;
                 VRCentertra = VRCamareTransform.FindChild("TrackingSpace/CenterEyeAnchor");
                 break;
             case DeviceType.Idealens:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/IdealensCamera_ship")));
-                VRCamareTransform = obj.transform;
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/IdealensCamera_ship")));
+                VRCamareTransform = cameraRig.transform;
                 VRCentertra = VRCamareTransform.FindChild("Anchor");
                 break;
             case DeviceType.PicoVR:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/PicoVR_ship")));
-                VRCamareTransform = obj.transform;
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/PicoVR_ship")));
+                VRCamareTransform = cameraRig.transform;
                 VRCentertra = VRCamareTransform.FindChild("Head");
                 break;
             case DeviceType.GVR:
-                obj = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/Gvr_ship")));
-                VRCamareTransform = obj.transform;
+                cameraRig = ((GameObject)Instantiate(Resources.Load("DeviceCamera/PrefabSDKs/Gvr_ship")));
+                VRCamareTransform = cameraRig.transform;
                 VRCentertra = VRCamareTransform.FindChild("Head");
                 break;
             default:
                 break;
         }
         // No matching device means no camera is attached and the method stops.
-        if (obj == null) {
+        if (cameraRig == null) {
             print("没有找到像机");
             return;
         }
-        obj.transform.parent = transform;
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localEulerAngles = Vector3.zero;
+        cameraRig.transform.parent = transform;
+        cameraRig.transform.localPosition = Vector3.zero;
+        cameraRig.transform.localEulerAngles = Vector3.zero;
     }
 
     void Start() {
