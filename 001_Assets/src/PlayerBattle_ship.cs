@@ -1173,9 +1173,9 @@ public class PlayerBattle_ship : Battle_Ship {
             BulletBase mybullet = other.collider.gameObject.GetComponent<BulletBase>();
             // Damage is attack minus defense and is applied only when positive. For example,
             // attack 30 against defense 10 takes 20 HP, and a weak hit never heals.
-            int temp = mybullet.myattack - defense;
-            if (temp > 0) {
-                Hp -= temp;
+            int damage = mybullet.myattack - defense;
+            if (damage > 0) {
+                Hp -= damage;
             }
 
             if (mybullet.equitid != 0) {
@@ -1204,8 +1204,8 @@ public class PlayerBattle_ship : Battle_Ship {
     }
 
     //小兵攻击 自减生命值
-    public void IsHurt(int num) { //修复小兵碰撞减少血量
-        Hp -= num;
+    public void IsHurt(int damage) { //修复小兵碰撞减少血量
+        Hp -= damage;
         ShipSmoke(); //烟雾
     }
 
