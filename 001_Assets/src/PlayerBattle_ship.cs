@@ -1355,20 +1355,20 @@ public class PlayerBattle_ship : Battle_Ship {
             if (timer < 60) {
                 timerTextMesh.text = "00" + " : " + (timer < 10 ? "0" : "") + timer % 60 + "" + "";
             } else {
-                int temp = (int)(timer / 60);
-                string tempstr = string.Empty;
-                if (temp > 9) {
-                    tempstr = temp + "";
+                int minutes = (int)(timer / 60);
+                string minutesText = string.Empty;
+                if (minutes > 9) {
+                    minutesText = minutes + "";
                 } else {
-                    tempstr = "0" + temp;
+                    minutesText = "0" + minutes;
                 }
                 if (timer % 60 == 0) {
-                    timerTextMesh.text = tempstr + " : 00";
+                    timerTextMesh.text = minutesText + " : 00";
                 } else {
                     if (timer % 60 < 10) {
-                        timerTextMesh.text = tempstr + " : 0" + timer % 60;
+                        timerTextMesh.text = minutesText + " : 0" + timer % 60;
                     } else {
-                        timerTextMesh.text = tempstr + " : " + timer % 60;
+                        timerTextMesh.text = minutesText + " : " + timer % 60;
                     }
                     
                 }
