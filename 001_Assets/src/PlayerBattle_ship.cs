@@ -514,8 +514,8 @@ public class PlayerBattle_ship : Battle_Ship {
                     }
                 } else {//超过最远距离
                     Range_PJP.gameObject.SetActive(true);
-                    Vector3 test = VRCentertra.transform.position + VRCentertra.transform.forward * attackdistance_PJP;
-                    Range_PJP.position = new Vector3(test.x, angle0, test.z);
+                    Vector3 maxRangePoint = VRCentertra.transform.position + VRCentertra.transform.forward * attackdistance_PJP;
+                    Range_PJP.position = new Vector3(maxRangePoint.x, angle0, maxRangePoint.z);
                     if (fire) {
                         StartCoroutine(Fire_PJP(Range_PJP.position + Vector3.up * 50, pjpC.transform));
                         if (type == 0) {
@@ -529,8 +529,8 @@ public class PlayerBattle_ship : Battle_Ship {
             }
         } else {//射线穿过地面
             Range_PJP.gameObject.SetActive(true);
-            Vector3 test = VRCentertra.transform.position + VRCentertra.transform.forward * attackdistance_PJP;
-            Range_PJP.position = new Vector3(test.x, angle0, test.z);
+            Vector3 maxRangePoint = VRCentertra.transform.position + VRCentertra.transform.forward * attackdistance_PJP;
+            Range_PJP.position = new Vector3(maxRangePoint.x, angle0, maxRangePoint.z);
             if (fire) {
                 StartCoroutine(Fire_PJP(Range_PJP.position + Vector3.up * 50, pjpC.transform));
                 if (type == 0) {
