@@ -64,14 +64,14 @@ public class ShowWordPanel : MonoBehaviour
             if(null != _talkingDataList && _talkingDataList.Count >0)
             {
 
-                foreach(TalkingData temp in _talkingDataList)
+                foreach(TalkingData talkingData in _talkingDataList)
                 {
 
                     // The entry whose sentenceId equals SectionId is preferred; otherwise the
                     // section's first entry is used.
-                    if(temp.sentenceId == SectionId)
+                    if(talkingData.sentenceId == SectionId)
                     {
-                        _currenTalkingData = temp;
+                        _currenTalkingData = talkingData;
                         break;
                     }
                 }
