@@ -23,8 +23,8 @@ public class FPSBulletEffect : MonoBehaviour
 	{
 		// Effects last one second, then stop their particles and go back to the player's pool.
 		Invoke ("RecoveryEffect", 1f);
-		for (int i1 = 0; i1 != _ParticleSystem.Count; i1++) {
-			_ParticleSystem [i1].Play ();
+		for (int i = 0; i != _ParticleSystem.Count; i++) {
+			_ParticleSystem [i].Play ();
 		}
 	}
 	/// <summary>
