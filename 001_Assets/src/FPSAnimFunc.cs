@@ -6,7 +6,7 @@ public class FPSAnimFunc : MonoBehaviour {
 	/// Called from an animation event; the parent must carry FPSActionManager.
 	/// </summary>
 	private void ShowTiShi(){
-		( transform.parent.gameObject.GetComponent<FPSActionManager>() as FPSActionManager).ShowTiShi();
+		transform.parent.gameObject.GetComponent<FPSActionManager>().ShowTiShi();
 	}
 
 	private void GoNextScene(){
