@@ -69,7 +69,7 @@ public class FPSBox : MonoBehaviour
         // 生成20个金币
         for (int i = 0; i != 20; i++)
         {
-            GameObject _Gold = GameObject.Instantiate(_GoldNode) as GameObject;
+            GameObject _Gold = GameObject.Instantiate(_GoldNode);
             _Gold.SetActive(true);
             _Gold.transform.position = _GoldParent.position + _PosList[i];
             _Gold.transform.localScale = Vector3.one;
