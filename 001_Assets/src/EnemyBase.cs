@@ -422,7 +422,7 @@ public class EnemyBase : MonoBehaviour
     /// </summary>
     public virtual void EnemyMoverEnd()
     {
-        SetAnimation(9);
+        SetAnimation((int)EnemyAniState.IDLE);
         // Routes after the first start with moveToPath true, so the enemy moves to the new path
         // instead of jumping.
         if (_EnemyBirthData.RouteData.Count > _RouteTag)
@@ -465,7 +465,7 @@ public class EnemyBase : MonoBehaviour
         _Animation.Stop();
         // Stops every clip first, plays the hit clip, then fades idle back in underneath it.
         _Animation.Play(_AniName[tag], PlayMode.StopSameLayer);
-        SetAnimationBottom(9);
+        SetAnimationBottom((int)EnemyAniState.IDLE);
     }
     /// <summary>
     /// 放入动画名顶层
