@@ -318,7 +318,7 @@ public class FPSEnemyBoss : EnemyBase
         {
             return;
         }
-        SetAnimation(9);
+        SetAnimation((int)EnemyAniState.IDLE);
         switch (_SkillData._SkillType)
         {
             case BossSkillType.Attack:
@@ -400,7 +400,7 @@ public class FPSEnemyBoss : EnemyBase
     /// </summary>
     public override void EnemyMoverEnd()
     {
-        SetAnimation(9);
+        SetAnimation((int)EnemyAniState.IDLE);
         if (_EnemyBirthData.RouteData.Count > _RouteTag)
         {
             SetRoute(_EnemyBirthData.RouteData[_RouteTag].RouteObj.name, true, _EnemyBirthData.RouteData[_RouteTag].Speed);
@@ -415,7 +415,7 @@ public class FPSEnemyBoss : EnemyBase
     {
         _Animation.Stop();
         _Animation.Play(Name);
-        SetAnimationBottom(9);
+        SetAnimationBottom((int)EnemyAniState.IDLE);
     }
 
     public float _StartTime;
@@ -794,8 +794,8 @@ public class FPSEnemyBoss : EnemyBase
         {
             SetAnimation(_SkillData._Move._End.name);
         }
-        // This overrides the end clip set just above with animation 9.
-        SetAnimation(_AniName[9]);
+        // This overrides the end clip set just above with the idle clip.
+        SetAnimation(_AniName[(int)EnemyAniState.IDLE]);
         SetLookPlayer();
         Invoke("SkillMoveEnd", _SkillData._Move._EndTime);
         UnityEngine.Events.UnityEvent enemyMoverEndListener;
