@@ -882,12 +882,12 @@ public class FPSEnemyBoss : EnemyBase
         _LandingRecordState = RecordState.START;
         _MoveLengthTime = _SkillData._Teleporting._PathEndTime - _SkillData._Teleporting._PathStartTime;
         _MoveLength = _splineMove.tween.Duration(true);
-        float _distance = _MoveLength / _MoveLengthTime;
+        float _speed = _MoveLength / _MoveLengthTime;
         _LandingMiddleTime = _SkillData._Teleporting._EndTime - _SkillData._Teleporting._StartTime;
-        _LandingSpeed = _distance;
+        _LandingSpeed = _speed;
         _LandingStart = _LandingSpeed * _SkillData._Teleporting._StartTime;
         _LandingEnd = _LandingSpeed * _SkillData._Teleporting._EndTime;
-        _LandingMiddle = _distance * _LandingMiddleTime / _SkillData._Teleporting._TimeLong;
+        _LandingMiddle = _speed * _LandingMiddleTime / _SkillData._Teleporting._TimeLong;
         _LandingState = true;
 
     }
