@@ -154,8 +154,8 @@ public class EnemyBase : MonoBehaviour
     {
         // Runs before the clip setup so AudioSourceData overrides can set clips early.
         NewAudioSource();
-        // Index order is fixed: 3..7 are death clips, 9 is idle, 10/11 are jump. Code indexes by
-        // number, so adding or reordering names breaks callers.
+        // Index order is fixed: EnemyAnimationName names each index, so adding or reordering
+        // names breaks callers.
         _AniName = new string[]{
 			"attack_01",
 			"attack_02",
@@ -422,7 +422,7 @@ public class EnemyBase : MonoBehaviour
     /// </summary>
     public virtual void EnemyMoverEnd()
     {
-        SetAnimation((int)EnemyAniState.IDLE);
+        SetAnimation((int)EnemyAnimationName.IDLE);
         // Routes after the first start with moveToPath true, so the enemy moves to the new path
         // instead of jumping.
         if (_EnemyBirthData.RouteData.Count > _RouteTag)
@@ -465,7 +465,7 @@ public class EnemyBase : MonoBehaviour
         _Animation.Stop();
         // Stops every clip first, plays the hit clip, then fades idle back in underneath it.
         _Animation.Play(_AniName[tag], PlayMode.StopSameLayer);
-        SetAnimationBottom((int)EnemyAniState.IDLE);
+        SetAnimationBottom((int)EnemyAnimationName.IDLE);
     }
     /// <summary>
     /// 放入动画名顶层
@@ -566,9 +566,9 @@ public class EnemyBase : MonoBehaviour
         {
             PlayDeathSound();
             _EnemyState = EnemyState.DEATH;
-            SetAnimation(_AniName[3]);
+            SetAnimation(_AniName[(int)EnemyAnimationName.DEATH_1]);
             // Destroyed once the dead_01 clip length has passed.
-            Invoke("DeleteEnemyCallback", _Animation[_AniName[3]].length);
+            Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_1]].length);
             FPSEnemyManager.GetInstance().DeleteEnemy(this);
         }
     }
@@ -583,28 +583,28 @@ public class EnemyBase : MonoBehaviour
         switch (Name)
         {
             case "Bip001 Head":
-                SetAnimation(3);
-                Invoke("DeleteEnemyCallback", _Animation[_AniName[3]].length);
+                SetAnimation((int)EnemyAnimationName.DEATH_1);
+                Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_1]].length);
                 break;
             case "Bip001 L Calf":
-                SetAnimation(7);
-                Invoke("DeleteEnemyCallback", _Animation[_AniName[7]].length);
+                SetAnimation((int)EnemyAnimationName.DEATH_5);
+                Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_5]].length);
                 break;
             case "Bip001 R Calf":
-                SetAnimation(7);
-                Invoke("DeleteEnemyCallback", _Animation[_AniName[7]].length);
+                SetAnimation((int)EnemyAnimationName.DEATH_5);
+                Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_5]].length);
                 break;
             case "Bip001 L Forearm":
-                SetAnimation(6);
-                Invoke("DeleteEnemyCallback", _Animation[_AniName[6]].length);
+                SetAnimation((int)EnemyAnimationName.DEATH_4);
+                Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_4]].length);
                 break;
             case "Bip001 R Forearm":
-                SetAnimation(5);
-                Invoke("DeleteEnemyCallback", _Animation[_AniName[5]].length);
+                SetAnimation((int)EnemyAnimationName.DEATH_3);
+                Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_3]].length);
                 break;
             case "Bip001 Spine1":
-                SetAnimation(4);
-                Invoke("DeleteEnemyCallback", _Animation[_AniName[4]].length);
+                SetAnimation((int)EnemyAnimationName.DEATH_2);
+                Invoke("DeleteEnemyCallback", _Animation[_AniName[(int)EnemyAnimationName.DEATH_2]].length);
                 break;
         }
     }
@@ -674,8 +674,8 @@ public class EnemyBase : MonoBehaviour
                 // of it are treated as non-corpse.
                 if (GetType() == typeof(EnemyCorpse))
                 {
-                    _Animation.Play(_AniName[10]);
-                    _Animation.Play(_AniName[11]);
+                    _Animation.Play(_AniName[(int)EnemyAnimationName.JUMP_1]);
+                    _Animation.Play(_AniName[(int)EnemyAnimationName.JUMPIDLE_1]);
                     _splineMove.speed = _Attribute.JumpSpeed;
                 }
                 else

@@ -287,7 +287,7 @@ public class FPSEnemyBoss : EnemyBase
         }
     }
     /// <summary>
-    /// Pops the next skill from the queue. When the queue is empty the boss plays animation 3 and
+    /// Pops the next skill from the queue. When the queue is empty the boss plays its first death clip and
     /// is destroyed 0.5 s later; no new skill is set.
     /// </summary>
     public void SetSkill()
@@ -298,7 +298,7 @@ public class FPSEnemyBoss : EnemyBase
         }
         if (_BossAttribute._EnemyBossState.Count <= 0)
         {
-            SetAnimation(3);
+            SetAnimation((int)EnemyAnimationName.DEATH_1);
             Destroy(this.gameObject, 0.5f);
         }
         if (_BossAttribute._EnemyBossState.Count > 0 && _BossAttribute._EnemyBossState.Count > 0)
@@ -318,7 +318,7 @@ public class FPSEnemyBoss : EnemyBase
         {
             return;
         }
-        SetAnimation((int)EnemyAniState.IDLE);
+        SetAnimation((int)EnemyAnimationName.IDLE);
         switch (_SkillData._SkillType)
         {
             case BossSkillType.Attack:
@@ -400,7 +400,7 @@ public class FPSEnemyBoss : EnemyBase
     /// </summary>
     public override void EnemyMoverEnd()
     {
-        SetAnimation((int)EnemyAniState.IDLE);
+        SetAnimation((int)EnemyAnimationName.IDLE);
         if (_EnemyBirthData.RouteData.Count > _RouteTag)
         {
             SetRoute(_EnemyBirthData.RouteData[_RouteTag].RouteObj.name, true, _EnemyBirthData.RouteData[_RouteTag].Speed);
@@ -415,7 +415,7 @@ public class FPSEnemyBoss : EnemyBase
     {
         _Animation.Stop();
         _Animation.Play(Name);
-        SetAnimationBottom((int)EnemyAniState.IDLE);
+        SetAnimationBottom((int)EnemyAnimationName.IDLE);
     }
 
     public float _StartTime;
@@ -795,7 +795,7 @@ public class FPSEnemyBoss : EnemyBase
             SetAnimation(_SkillData._Move._End.name);
         }
         // This overrides the end clip set just above with the idle clip.
-        SetAnimation(_AniName[(int)EnemyAniState.IDLE]);
+        SetAnimation(_AniName[(int)EnemyAnimationName.IDLE]);
         SetLookPlayer();
         Invoke("SkillMoveEnd", _SkillData._Move._EndTime);
         UnityEngine.Events.UnityEvent enemyMoverEndListener;
