@@ -23,7 +23,7 @@ public class GenZongBulletControll : MonoBehaviour {
 		// Integer Random.Range excludes the max, so 3 and 7 give 3 to 6 bullets.
 		bulletNum = Random.Range(bulletNum_Min , bulletNum_Max);
 		// For example, 6 bullets sit 60 degrees apart.
-		angle_gap = 360f / (float)bulletNum;
+		angle_gap = 360f / bulletNum;
 		for(int i = 0; i<bulletNum;i++)
 		{
 			Vector3 targetPos = Quaternion.Euler(0,0,angle_gap * i) * transform.up *3;
