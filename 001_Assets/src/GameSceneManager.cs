@@ -239,7 +239,7 @@ public class GameSceneManager
     private void SetGameStateAndFadeOut()
     {
         // Without current scene data the game state is 0.
-        StateManager.instance.gamestate = (currentSceneIdData != null) ? (GameState)currentSceneIdData.GameState : 0;
+        StateManager.instance.gamestate = (currentSceneIdData != null) ? (GameState)currentSceneIdData.GameState : GameState.Peace;
         FadeInOutUI.instance.FadeOut();
     }
     /// <summary>
