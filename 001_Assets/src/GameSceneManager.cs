@@ -248,7 +248,7 @@ public class GameSceneManager
     /// </summary>
     private bool SetNumInScene(int _arrayIndex)
     {
-        bool isReset = false;
+        bool hasNextScene = false;
         if (ManySceneIdDatasInOneKey.ContainsKey(_arrayIndex))
         {
             List<SceneIdData> _temp = null;
@@ -260,17 +260,17 @@ public class GameSceneManager
                 if (num_in_scene < _temp.Count)
                 {
                     currentSceneIdData = _temp[num_in_scene];
-                    isReset = true;
+                    hasNextScene = true;
                 }
                 else
                 {
                     num_in_scene = 0;
-                    isReset = false;
+                    hasNextScene = false;
                 }
             }
 
         }
-        return isReset;
+        return hasNextScene;
     }
 
     public IEnumerator DelayCall()
