@@ -71,8 +71,8 @@ public class GenZongBullet : MonoBehaviour
         // Reaching the water plane at height 0 spawns a miss splash there and removes the bullet.
         if (this.transform.position.y <= 0)
         {
-            GameObject go1 = Instantiate(Resources.Load("Ship/Effects_Bullet/" + misses)) as GameObject;
-            go1.transform.position = new Vector3(this.transform.position.x, 0, this.transform.position.z);
+            GameObject missEffect = Instantiate(Resources.Load("Ship/Effects_Bullet/" + misses)) as GameObject;
+            missEffect.transform.position = new Vector3(this.transform.position.x, 0, this.transform.position.z);
             Destroy(this.gameObject);
         }
 
