@@ -907,20 +907,20 @@ public class JoystickManager
 
         // Fires only on the frame an axis leaves zero, so holding a key reports one swipe rather
         // than one per frame.
-        bool wasPureHorizontal = Mathf.Abs(m_LastHorizontalValue) < float.Epsilon;
-        bool wasPureVertical = Mathf.Abs(m_LastVerticalValue) < float.Epsilon;
+        bool noHorizontalInputBefore = Mathf.Abs(m_LastHorizontalValue) < float.Epsilon;
+        bool noVerticalInputBefore = Mathf.Abs(m_LastVerticalValue) < float.Epsilon;
 
         // Stored before the checks so the next frame compares against this frame's values.
         m_LastHorizontalValue = horizontalValue;
         m_LastVerticalValue = verticalValue;
 
-        if (verticalValue > 0f && wasPureVertical)
+        if (verticalValue > 0f && noVerticalInputBefore)
             return SwipeDirection.UP;
-        else if (verticalValue < 0f && wasPureVertical)
+        else if (verticalValue < 0f && noVerticalInputBefore)
             return SwipeDirection.DOWN;
-        else if (horizontalValue > 0f && wasPureHorizontal)
+        else if (horizontalValue > 0f && noHorizontalInputBefore)
             return SwipeDirection.RIGHT;
-        else if (horizontalValue < 0f && wasPureHorizontal)
+        else if (horizontalValue < 0f && noHorizontalInputBefore)
             return SwipeDirection.LEFT;
 
         return SwipeDirection.NONE;
