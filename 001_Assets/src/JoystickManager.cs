@@ -750,9 +750,9 @@ public class JoystickManager
     {
         get
         {
-            bool bDown = false;
-            if (isGearVR) bDown = Input.GetButtonUp("Cancel");
-            return bDown;
+            bool bUp = false;
+            if (isGearVR) bUp = Input.GetButtonUp("Cancel");
+            return bUp;
         }
     }
     public static bool GearVR_Fire
