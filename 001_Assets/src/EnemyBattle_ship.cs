@@ -318,12 +318,12 @@ public class EnemyBattle_ship : Battle_Ship {
         }
     }
 
-    public void IsHurt(int num)
+    public void IsHurt(int damage)
     {
 		// Hp is only lowered while positive, so further hits after sinking do not push it lower.
 		if(Hp>0)
 		{
-			Hp -= num;
+			Hp -= damage;
 		}
 
 		if(enemyshiptype!=EnemyShipType.Neutral)
