@@ -1,5 +1,5 @@
 /* Stand-in for the iOS SDK natives the game declares with DllImport("__Internal") (IOSPlatform, AppStorePlatform,
- * AppBundleVersionUtil); not the real SDK. Built into libiossdk.so by 001_Assets/Assets.csproj and mapped in for mono
+ * AppBundleVersionUtil); not the real SDK. Built into libiossdk.so by Assets/Assets.csproj and mapped in for mono
  * by the dllmap in Assembly-CSharp.dll.config. Each function logs its call. Init, login, open, logout, exit and sending
  * succeed (0); nothing is ever paid, so pay, App Store pay, server validation and the order lookup answer UNPAID. */
 #include <stdio.h>
